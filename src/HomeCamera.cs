@@ -1003,7 +1003,7 @@ public class HomeCamera : MonoBehaviour
 		Values.startTweenAlpha(btn_arcade.transform.FindChild("Label").gameObject, 0, 1, 1.15f, UITweener.Method.EaseOut);
 	}
 
-	public void hideMode(bool withLogo, bool back)
+	public void hideMode(bool withLogo, bool back = false)
 	{
 		if (back)
 		{

@@ -1,5 +1,4 @@
 using UnityEngine;
-using AndroidPlugin.GameServices;
 using System.Collections.Generic;
 
 /// <summary>

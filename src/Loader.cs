@@ -167,9 +167,9 @@ public class Loader : MonoBehaviour
                 break; // Give up!
             }
 
-            if (diff == Values.enumDifficulty.VeryEasy)
+            if (diff == Values.enumDifficulty.Kid)
             {
-                // VeryEasy accepts exactly 4 letters; Easy 4 to Dict.small; Normal above
+                // Kid accepts exactly 4 letters; Easy 4 to Dict.small; Normal above
                 // Dict.small up to 8; Hard anything above Dict.small.
                 rv = words.RandomSmallWord();
                 if (rv.Count != 4)
