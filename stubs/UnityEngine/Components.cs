@@ -68,6 +68,8 @@ namespace UnityEngine
     public class BoxCollider : Behaviour
     {
         public Vector3 size = new Vector3(1, 1, 1);
+        public Vector3 center;
+        public bool isTrigger;
     }
 
     public class ParticleSystem : Component

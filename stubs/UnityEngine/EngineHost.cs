@@ -120,6 +120,12 @@ namespace UnityEngine
             PlayerPrefs.Reload();
         }
 
+        /// <summary>The objects without a parent, in creation order.</summary>
+        public static List<GameObject> Roots()
+        {
+            return objects.FindAll(go => go.transform.parentValue == null);
+        }
+
         internal static void LogError(string message)
         {
             errors.Add(message);
