@@ -1,0 +1,42 @@
+using System;
+using System.IO;
+using UnityEngine;
+
+/// <summary>Each test starts from a fresh scene, fresh prefs and signed out of game services.</summary>
+public abstract class GameTest : IDisposable
+{
+    protected readonly string prefs = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt");
+
+    protected GameTest()
+    {
+        Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefs);
+        Environment.SetEnvironmentVariable("LANG", "en_US.UTF-8");
+        AndroidPlugin.GameServices.Reset();
+        PluginScript.answerPaid = false;
+    }
+
+    /// <summary>A fresh scene with the device language of LANG (e.g. fr_FR.UTF-8).</summary>
+    protected static void Start(string lang = "en_US.UTF-8")
+    {
+        Environment.SetEnvironmentVariable("LANG", lang);
+        Player.Start();
+    }
+
+    protected static T Get<T>(string name) where T : Component
+    {
+        GameObject go = Player.Find(name);
+        return go == null ? null : go.GetComponent<T>();
+    }
+
+    protected static bool Active(string name)
+    {
+        GameObject go = Player.Find(name);
+        return go != null && go.activeInHierarchy;
+    }
+
+    public void Dispose()
+    {
+        EngineHost.UnloadAll();
+        File.Delete(prefs);
+    }
+}
