@@ -82,7 +82,7 @@ public static class Player
         if (go)
             go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
         if (go)
-            go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+            go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
         EngineHost.Step(Frame);
         return true;
     }
@@ -157,11 +157,13 @@ public static class Player
         GameObject keyboard = Find("KeyboardGrid");
         if (grid != null && keyboard != null && grid.transform.childCount > 0)
         {
+            // The game stores the rows last row first.
             int perRow = grid.GetComponent<UIGrid>().maxPerLine;
-            for (int row = 0; perRow > 0 && row * perRow < grid.transform.childCount; row++)
+            int rows = perRow > 0 ? grid.transform.childCount / perRow : 0;
+            for (int row = 0; row < rows; row++)
             {
                 screen.Append("  row " + (row + 1) + ":");
-                for (int i = row * perRow; i < (row + 1) * perRow && i < grid.transform.childCount; i++)
+                for (int i = (rows - 1 - row) * perRow; i < (rows - row) * perRow; i++)
                     screen.Append(" " + Cell(grid.transform.GetChild(i).GetComponent<KeyScript>()));
                 screen.AppendLine();
             }
