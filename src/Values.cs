@@ -620,11 +620,12 @@ public static class Values
         }
         else
         {
-            // The stored keyboard is assigned but updateLangueAct(0) replaces it with the
-            // language's default, so the keyboard ends up following the language.
+            // updateLangueAct(0) sets the language's default keyboard, so the stored keyboard is
+            // assigned again after it: a keyboard chosen in settings is kept.
             KeyboardSelected = (allKeyboards)kb;
             langueSelected = (allLangues)lg;
             updateLangueAct(0);
+            KeyboardSelected = (allKeyboards)kb;
         }
 
         // Flags are stored as 1 or 0; only 1 reads as true, and a missing key defaults to true.
