@@ -12,6 +12,8 @@ public static class Program
         while ((line = Console.ReadLine()) != null && Player.Execute(line))
         {
         }
+        // The app leaves the screen before it ends, as on a phone: the scripts save their state.
+        EngineHost.ApplicationPause(true);
         PlayerPrefs.Save();
     }
 }
