@@ -1,0 +1,347 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Issue 7: the arcade game played through the scene (lives, bonus stone, bonuses, the
+/// random bubble and its penalties, the arcade tutorial).</summary>
+public class ArcadeTests : GameTest
+{
+    static GameCamera Game
+    {
+        get { return Camera.main.GetComponent<GameCamera>(); }
+    }
+
+    static T Field<T>(string name)
+    {
+        return (T)typeof(GameCamera).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Game);
+    }
+
+    static string Word
+    {
+        get { return Field<string>("wordAct"); }
+    }
+
+    /// <summary>Home → arcade → difficulty. The tutorial checkbox is unticked first (that unlocks
+    /// arcade); with tutorial it is ticked again, which turns the tutorials back on.</summary>
+    static void StartArcade(string difficulty = "btn_kid", bool tutorial = false)
+    {
+        Start();
+        Player.Tap("btn_settings");
+        Player.Wait(2);
+        Player.Tap("tutoSettings");
+        if (tutorial)
+            Player.Tap("tutoSettings");
+        Player.Back();
+        Player.Wait(2);
+        Player.Tap("btn_play");
+        Player.Wait(2);
+        Player.Tap("btn_arcade");
+        Player.Wait(2);
+        Player.Tap(difficulty);
+        Player.Wait(4);
+    }
+
+    /// <summary>A row of the word's length made of letters the word does not hold.</summary>
+    static string WrongRow()
+    {
+        return new string("QZXJKVWYFGHBMP".Where(c => !Word.Contains(c)).Take(Word.Length).ToArray());
+    }
+
+    static void FailWord()
+    {
+        for (int i = 0; i < 6; i++)
+        {
+            Player.Type(WrongRow());
+            Player.Wait(1);
+        }
+    }
+
+    static KeyScript Cell(int position)
+    {
+        int index = (5 - Field<int>("lineAct")) * Word.Length + position;
+        return Game.GameGrid.transform.GetChild(index).GetComponent<KeyScript>();
+    }
+
+    static List<KeyScript> Keys
+    {
+        get
+        {
+            List<KeyScript> keys = new List<KeyScript>();
+            for (int i = 0; i < Game.KeyboardGrid.transform.childCount; i++)
+                keys.Add(Game.KeyboardGrid.transform.GetChild(i).GetComponent<KeyScript>());
+            return keys.Where(k => !k.isBack && k.getLetter() != "#").ToList();
+        }
+    }
+
+    static KeyScript Key(char letter)
+    {
+        return Keys.First(k => k.getLetter() == letter.ToString());
+    }
+
+    static string Counter(GameObject button)
+    {
+        return button.transform.FindChild("LabelCompteur").GetComponent<UILabel>().text;
+    }
+
+    static void OpenStone()
+    {
+        Player.Tap("btn_All");
+        Player.Wait(2);
+    }
+
+    [Fact]
+    public void LivesFallOnFailedWordsAndTheEndScreenComesAtZero()
+    {
+        StartArcade();
+        PluginScript.Instance.GPGSLogin();
+        Assert.True(Active("livePointsSprite0") && Active("livePointsSprite1") && Active("livePointsSprite2"));
+        Player.Type(Word);
+        Player.Wait(5);
+        FailWord();
+        Player.Wait(0.5f);
+        Assert.True(Get<UITexture>("livePointsSprite2").alpha < 1);
+        Player.Wait(1);
+        Assert.False(Active("livePointsSprite2"));
+        Assert.True(Active("livePointsSprite1"));
+        Player.Wait(3);
+        Assert.Single(Field<List<string>>("wordsFound").Skip(1));
+        Assert.Equal(0, Field<int>("lineAct"));
+        Player.Type(Word);
+        Player.Wait(5);
+        Assert.Equal(new[] { 1, 1, 0 }, Field<int[]>("nbWordsDiscovered"));
+        FailWord();
+        Player.Wait(5);
+        FailWord();
+        Player.Wait(6);
+        Assert.True(Active("PanelGoodJob"));
+        Assert.False(Active("PanelGame"));
+        Assert.True(PlayerPrefs.GetInt("bestscorearcadekid", 0) > 0);
+        Assert.Equal(PlayerPrefs.GetInt("bestscorearcadekid", 0), AndroidPlugin.GameServices.bestScores[4]);
+    }
+
+    [Fact]
+    public void BonusStoneSlidesInWithTheStockAndOutAgain()
+    {
+        StartArcade();
+        Values.nbVision = 2;
+        Assert.False(Active("btn_Vision"));
+        OpenStone();
+        Assert.True(Active("btn_LettreMagique") && Active("btn_Apparition") && Active("btn_Finnish") && Active("btn_Vanish"));
+        Assert.Equal("2", Counter(Game.btn_Vision));
+        Assert.Equal("0", Counter(Game.btn_Finnish));
+        Assert.Equal(200, Game.bonus_stone.transform.localPosition.y);
+        Player.Tap("btn_All");
+        Player.Wait(1);
+        Assert.True(Active("btn_Vision"));
+        Player.Wait(1);
+        Assert.False(Active("btn_Vision") || Active("btn_LettreMagique"));
+        Assert.Equal(380, Game.bonus_stone.transform.localPosition.y);
+    }
+
+    [Fact]
+    public void LettreMagiqueRevealsTheFirstUnfoundLetterFromStockAndNothingAtZero()
+    {
+        StartArcade();
+        Values.nbLettreMagique = 2;
+        PluginScript.Instance.GPGSLogin();
+        OpenStone();
+        Player.Tap("btn_LettreMagique");
+        Assert.Equal(1, Values.nbLettreMagique);
+        Assert.Equal("1", Counter(Game.btn_LettreMagique));
+        Assert.True(Cell(1).found);
+        Assert.Equal(Word[1].ToString(), Cell(1).getLetter());
+        Assert.True(Key(Word[1]).found);
+        var stored = (Dictionary<int, byte[]>)typeof(AndroidPlugin.GameServices.AppState).GetField("stored", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+        Assert.Equal(1, BitConverter.ToInt32(stored[0], 4));
+        Values.nbLettreMagique = 0;
+        Player.Tap("btn_LettreMagique");
+        Assert.Equal(0, Values.nbLettreMagique);
+        Assert.False(Field<bool[]>("letterFound")[2]);
+    }
+
+    [Fact]
+    public void ApparitionMarksTheUnfoundLettersOnTheKeyboard()
+    {
+        StartArcade("btn_normal");
+        Values.nbApparition = 1;
+        Assert.DoesNotContain(Keys, k => k.almost);
+        OpenStone();
+        Player.Tap("btn_Apparition");
+        Assert.Equal(0, Values.nbApparition);
+        foreach (KeyScript key in Keys)
+            Assert.Equal(Word.Substring(1).Contains(key.getLetter()) && key.getLetter() != Word.Substring(0, 1), key.almost);
+    }
+
+    [Fact]
+    public void FinnishFillsTheRowWithTheAnswer()
+    {
+        StartArcade();
+        Values.nbFinnish = 1;
+        OpenStone();
+        Player.Tap("btn_Finnish");
+        Assert.Equal(0, Values.nbFinnish);
+        for (int i = 0; i < Word.Length; i++)
+            Assert.Equal(Word[i].ToString(), Cell(i).getLetter());
+        Assert.All(Word, c => Assert.True(Key(c).found));
+    }
+
+    [Fact]
+    public void VanishRemovesEightKeysNotInTheWordTwiceAWordAtMost()
+    {
+        StartArcade();
+        Values.nbVanish = 3;
+        OpenStone();
+        Player.Tap("btn_Vanish");
+        Assert.Equal(8, Keys.Count(k => k.removed));
+        Player.Tap("btn_Vanish");
+        Player.Tap("btn_Vanish");
+        Assert.Equal(16, Keys.Count(k => k.removed));
+        Assert.DoesNotContain(Keys, k => k.removed && Word.Contains(k.getLetter()));
+        Assert.Equal(0, Values.nbVanish);
+    }
+
+    [Fact]
+    public void VisionShowsSixWordsWithTheAnswerForFiveSecondsAndBlocksTyping()
+    {
+        StartArcade();
+        Values.nbVision = 1;
+        OpenStone();
+        Player.Tap("btn_Vision");
+        PopupMessage vision = Game.PanelGame.GetComponentsInChildren<PopupMessage>().Single();
+        string[] words = vision.label.text.Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
+        Assert.Equal(6, words.Length);
+        Assert.Contains(Word, words);
+        Assert.All(words, w => Assert.True(w.Length == Word.Length && w[0] == Word[0]));
+        Player.Type(Word.Substring(0, 2));
+        Assert.Equal(0, Field<int>("letterAct"));
+        Player.Wait(5);
+        Assert.Empty(Game.PanelGame.GetComponentsInChildren<PopupMessage>());
+        Player.Type(Word.Substring(0, 2));
+        Assert.Equal(2, Field<int>("letterAct"));
+    }
+
+    [Fact]
+    public void BubbleCyclesItsIconAndATapAppliesItAfterASecond()
+    {
+        StartArcade();
+        Game.LaunchBubble();
+        HashSet<string> icons = new HashSet<string>();
+        for (int i = 0; i < 30; i++)
+        {
+            Player.Wait(0.1f);
+            icons.Add(Game.randomSprite.spriteName);
+        }
+        Assert.True(icons.Count > 3);
+        Assert.Equal(195, Game.randomItem.transform.localPosition.y);
+        Player.Tap("randomItem");
+        int icon = Field<int>("randomAct");
+        Player.Wait(0.5f);
+        Assert.False(Active("spriteLogo"));
+        Player.Wait(0.6f);
+        Assert.True(Active("spriteLogo"));
+        Assert.Equal("Icons_Random" + (icon + 1).ToString("00"), Game.spriteLogo.spriteName);
+        Assert.Equal(1, Field<int>(icon < 5 ? "bonusUsed" : "malusUsed"));
+        Assert.Equal(1, Values.nbBubblePopped);
+        Assert.Equal(0, Values.nbLettreMagique + Values.nbApparition + Values.nbFinnish + Values.nbVanish + Values.nbVision);
+        Player.Wait(6);
+        Assert.False(Active("spriteLogo"));
+        Assert.Equal(380, Game.randomItem.transform.localPosition.y);
+    }
+
+    [Fact]
+    public void UntappedBubbleGoesAwayAfterTenSecondsAndCountsAsSaved()
+    {
+        StartArcade();
+        Game.LaunchBubble();
+        Player.Wait(10);
+        Assert.True(Active("randomSprite"));
+        Player.Wait(2);
+        Assert.False(Active("randomSprite"));
+        Assert.Equal(1, Values.nbBubbleSaved);
+        Assert.Equal(380, Game.randomItem.transform.localPosition.y);
+    }
+
+    [Fact]
+    public void BubbleRollsOnlyAfterAHundredSecondsOfPlay()
+    {
+        StartArcade();
+        Player.Wait(99);
+        Assert.Equal(-1, Field<int>("randomAct"));
+        float played = 99;
+        while (Field<int>("randomAct") == -1 && played < 1200)
+        {
+            Player.Wait(1);
+            played++;
+        }
+        Assert.NotEqual(-1, Field<int>("randomAct"));
+    }
+
+    [Fact]
+    public void TimeAttackCountsDownTwentySecondsPerRowPulsesAndBurnsTheRow()
+    {
+        StartArcade();
+        Game.ShowTimeAttack();
+        Player.Wait(1);
+        Assert.True(Active("labelTimer"));
+        Assert.Equal(-230, Game.keyboardTimer.transform.localPosition.y);
+        Player.Wait(10);
+        Player.Type(WrongRow());
+        Player.Wait(1);
+        Assert.Equal(1, Field<int>("lineAct"));
+        Assert.Equal("19", Game.labelTimer.text);
+        Player.Wait(14);
+        Assert.True(Game.labelTimer.GetComponent<TweenScale>().enabled);
+        Assert.Equal(1, Field<int>("lineAct"));
+        Player.Wait(6);
+        Assert.Equal(2, Field<int>("lineAct"));
+        Assert.True(Game.GameGrid.transform.GetChild(4 * Word.Length).GetComponent<KeyScript>().removed);
+    }
+
+    [Fact]
+    public void ComplicationBurnsTheRowAndReverseTurnsTheKeys()
+    {
+        StartArcade();
+        Game.complication(false);
+        Assert.Equal(1, Field<int>("lineAct"));
+        Assert.True(Game.GameGrid.transform.GetChild(5 * Word.Length + 1).GetComponent<KeyScript>().removed);
+        Assert.Equal(Word.Substring(0, 1), Cell(0).getLetter());
+        Game.reverse();
+        Assert.All(Keys, k => Assert.Equal(180, k.letterLabel.transform.localRotation.z));
+    }
+
+    [Fact]
+    public void MemoryShowsOnlyTheWordsLettersForTwoSecondsAndTakesNoInput()
+    {
+        StartArcade("btn_normal");
+        Game.Memory();
+        Assert.All(Keys, k => Assert.Equal(Word.Contains(k.getLetter()), k.found));
+        Player.Type(Word.Substring(0, 1));
+        Assert.Equal(0, Field<int>("letterAct"));
+        Player.Wait(2.5f);
+        Assert.Equal(new[] { Word.Substring(0, 1) }, Keys.Where(k => k.found).Select(k => k.getLetter()));
+        Player.Type(Word.Substring(0, 1));
+        Assert.Equal(1, Field<int>("letterAct"));
+    }
+
+    [Fact]
+    public void VoleurDarkensTheScreenAndStealsTypedLetters()
+    {
+        StartArcade();
+        string row = WrongRow();
+        Player.Type(row);
+        Player.Wait(1);
+        Game.Voleur();
+        Assert.True(Active("blackPrefab"));
+        string left = Field<string>("alltyped");
+        string stolen = new string((Word.Substring(0, 1) + row).Where(c => !left.Contains(c)).ToArray());
+        Assert.Equal(3, stolen.Length);
+        for (int i = 0; i < Game.GameGrid.transform.childCount; i++)
+            Assert.DoesNotContain(Game.GameGrid.transform.GetChild(i).GetComponent<KeyScript>().getLetter(), stolen.Select(c => c.ToString()));
+        Assert.All(stolen, c => Assert.Equal(new Color(0, 0, 0), Key(c).letterLabel.color));
+        Player.Wait(2.1f);
+        Assert.False(Active("blackPrefab"));
+    }
+}
