@@ -172,29 +172,26 @@ public class ServicesTests : GameTest
     }
 
     [Fact]
-    public void IncrementalPush_SendsOnlyTheMissingDifference()
+    public void IncrementalPush_SendsTheDifferenceNoMoreThanTheStepsLeft()
     {
         Start();
         // Signed out the service answers nothing: the queue waits for the next push.
-        Values.nbWordfound = 60;
-        Values.nbVisionUsed = 3;
-        IncrementalPusher.Instance.addToQueue(1);
-        IncrementalPusher.Instance.addToQueue(2);
-        IncrementalPusher.Instance.addToQueue(0);
-        IncrementalPusher.Instance.addToQueue(3);
+        Values.nbWordfound = 11;
+        Values.nbBubblePopped = 59;
+        Values.updateWordCompleted();
+        Values.updateBubblePopped();
         IncrementalPusher.Instance.RequestPushAllNow();
-        Assert.True(IncrementalPusher.Instance.needToBePushed[1]);
+        Assert.True(IncrementalPusher.Instance.needToBePushed[2]);
 
         SignIn();
-        Achievement(0).currentSteps = 10;
-        Achievement(1).currentSteps = 45;
-        Achievement(2).currentSteps = 50;
-        Achievement(3).currentSteps = 70;
+        Achievement(2).currentSteps = 10;
+        Achievement(3).currentSteps = 20;
+        Achievement(13).currentSteps = 45;
         IncrementalPusher.Instance.RequestPushAllNow();
+        Assert.Equal(12, Steps(2));
+        Assert.Equal(20, Steps(3));
+        Assert.Equal(50, Steps(13));
         Assert.Equal(10, Steps(0));
-        Assert.Equal(50, Steps(1));
-        Assert.Equal(60, Steps(2));
-        Assert.Equal(70, Steps(3));
         Assert.Equal(0, Steps(30));
         Assert.DoesNotContain(true, IncrementalPusher.Instance.needToBePushed);
     }
