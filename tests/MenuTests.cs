@@ -106,6 +106,28 @@ public class MenuTests : GameTest
     }
 
     [Fact]
+    public void Settings_LanguageAndKeyboardArrowsWrapAtBothEnds()
+    {
+        Start();
+        Tap("btn_settings", 2);
+        UILabel language = Get<UILabel>("langueSelectorLabel");
+
+        Tap("SettingsLanguePrevious", 0);
+        Tap("SettingsLanguePrevious", 0);
+        Assert.Equal("Russian", language.text);
+        Assert.Equal(Values.allKeyboards.ЙЦУКЕН, Values.KeyboardSelected);
+        Assert.Equal("ru", Loader.words_lang);
+        Tap("SettingsLangueNext", 0);
+        Assert.Equal("Francais", language.text);
+        Assert.Equal("fr", Loader.words_lang);
+
+        Tap("SettingsKeyboardPrevious", 0);
+        Assert.Equal("ЙЦУКЕН", SelectorLetters());
+        Tap("SettingsKeyboardNext", 0);
+        Assert.Equal("AZERTY", SelectorLetters());
+    }
+
+    [Fact]
     public void Settings_AKeyboardChosenAfterTheLanguage_ComesBackAfterARestart()
     {
         Start();
