@@ -2795,7 +2795,7 @@ public class GameCamera : MonoBehaviour
             }
             else if (nbWord < 30)
             {
-                popupTemp.GetComponent<PopupMessage>().setMessageScore(TextManager_NotCollection.GetText("res_bravo5") + "\n" + TextManager_NotCollection.GetText("res_wordfound") + " : " + nbWord + "\n" + TextManager_NotCollection.GetText("res_scoreact") + "l : " + getScoreAct(scoreWords)  + " (+" + oldScore + ")");
+                popupTemp.GetComponent<PopupMessage>().setMessageScore(TextManager_NotCollection.GetText("res_bravo5") + "\n" + TextManager_NotCollection.GetText("res_wordfound") + " : " + nbWord + "\n" + TextManager_NotCollection.GetText("res_scoreact") + " : " + getScoreAct(scoreWords)  + " (+" + oldScore + ")");
             }
         }
         popupTemp.GetComponent<PopupMessage>().show(3.5f);
