@@ -333,12 +333,12 @@ public class Dict
 	}
 
 	/// <summary>
-	/// Random.Range with ints excludes the upper bound, so with Count()=5 the selection is 0..3 and
-	/// the last word is never drawn. The letters come back leaf first, in reverse order.
+	/// Random.Range with ints excludes the upper bound, so with Count()=5 the selection is 0..4 and
+	/// every word can be drawn. The letters come back leaf first, in reverse order.
 	/// </summary>
 	public List<string> RandomWord()
 	{
-		int selection = UnityEngine.Random.Range(0, this.Count() - 1);
+		int selection = UnityEngine.Random.Range(0, this.Count());
 		int length = this.heads.Length;
 		if (length == 0)
 		{
@@ -369,7 +369,7 @@ public class Dict
 	public List<string> RandomSmallWord()
 	{
 		int total = this.SmallCount();
-		int selection = UnityEngine.Random.Range(0, total - 1);
+		int selection = UnityEngine.Random.Range(0, total);
 		int length = this.heads.Length;
 		// A word-end leaf whose only small word is itself ends the walk here.
 		if (total == 1 && this.eow)
@@ -400,7 +400,7 @@ public class Dict
 
 	public List<string> RandomBigWord()
 	{
-		int selection = UnityEngine.Random.Range(0, this.BigCount() - 1);
+		int selection = UnityEngine.Random.Range(0, this.BigCount());
 		int length = this.heads.Length;
 		if (length == 0)
 		{

@@ -125,8 +125,8 @@ public class Loader : MonoBehaviour
     static int index_latest_words = 0;
 
     /// <summary>
-    /// Ring buffer of the last 100 picks; Contains compares array references, so only the same
-    /// array object counts as a repeat.
+    /// Ring buffer of the last 100 picks; a pick with the same letters as one of them counts as a
+    /// repeat.
     /// </summary>
     static string[][] latest_words = new string[100][];
 
@@ -138,7 +138,7 @@ public class Loader : MonoBehaviour
             return false;
         }
 
-        if (latest_words.Contains(w))
+        if (latest_words.Any(l => l != null && l.SequenceEqual(w)))
         {
            
             return false;
