@@ -154,7 +154,7 @@ public class RulesTests : GameTest
         Values.showTuto = false;
         Values.arcadeLocked = false;
         Values.langueSelected = Values.allLangues.Deutsch;
-        Values.KeyboardSelected = Values.allKeyboards.Qwertz;
+        Values.KeyboardSelected = Values.allKeyboards.Azerty;
         Values.savePlayersPref();
 
         Values.totalCoins = Values.nbVision = Values.bestScoreArcadeHard = Values.nbWordfound = 0;
@@ -168,7 +168,8 @@ public class RulesTests : GameTest
         Assert.False(Values.musicEnabled || Values.showTuto || Values.arcadeLocked);
         Assert.True(Values.soundEnabled);
         Assert.Equal(Values.allLangues.Deutsch, Values.langueSelected);
-        Assert.Equal(Values.allKeyboards.Qwertz, Values.KeyboardSelected);
+        // The keyboard chosen in settings outlives the language's default.
+        Assert.Equal(Values.allKeyboards.Azerty, Values.KeyboardSelected);
         Assert.Equal("de", Loader.words_lang);
     }
 }
