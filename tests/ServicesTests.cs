@@ -187,12 +187,12 @@ public class ServicesTests : GameTest
         Achievement(2).currentSteps = 10;
         Achievement(3).currentSteps = 20;
         Achievement(13).currentSteps = 45;
-        IncrementalPusher.Instance.RequestPushAllNow();
-        Assert.Equal(12, Steps(2));
-        Assert.Equal(20, Steps(3));
-        Assert.Equal(50, Steps(13));
-        Assert.Equal(10, Steps(0));
-        Assert.Equal(0, Steps(30));
+        string sent = Printed(() => IncrementalPusher.Instance.RequestPushAllNow());
+        Assert.Contains("achievement_2 +2 steps (12/100)", sent);
+        Assert.Contains("achievement_13 +5 steps (50/50)", sent);
+        Assert.Contains("achievement_0 +10 steps (10/10)", sent);
+        Assert.DoesNotContain("achievement_3 ", sent);
+        Assert.DoesNotContain("achievement_30 ", sent);
         Assert.DoesNotContain(true, IncrementalPusher.Instance.needToBePushed);
     }
 
@@ -269,6 +269,7 @@ public class ServicesTests : GameTest
         Player.Tap("btn_shop");
         Player.Wait(3);
         string printed = Printed(() => Player.Tap("inappPack1"));
+        Assert.Contains("event Shop/InApp/TryBuyPack1", printed);
         Assert.Contains("event inApp/failed/" + PluginScript.Instance.listInApp[0].identifier, printed);
         Assert.Equal(100, Values.totalCoins);
 
