@@ -197,7 +197,10 @@ public static class Player
             return key.isOnKeyboard ? "" : "_";
         string letter = key.getLetter();
         Color c = key.letterLabel.color;
-        string state = key.removed ? "-" : key.found || (c.g > 0.5f && c.r < 0.1f) ? "=" : key.almost || (c.r > 0.9f && c.g > 0.3f) ? "?" : c.r > 0.9f ? "!" : "";
+        // Grid cells keep their flags from earlier rows and words (setLetter clears none): their
+        // colour tells (a known letter is shown half transparent).
+        bool flags = key.isOnKeyboard;
+        string state = flags && key.removed ? "-" : (flags && key.found) || (c.g > 0.5f && c.r < 0.1f) || c.a < 0.9f ? "=" : (flags && key.almost) || (c.r > 0.9f && c.g > 0.3f) ? "?" : c.r > 0.9f ? "!" : "";
         if (key.icon.gameObject.activeSelf && key.icon.spriteName.StartsWith("Keyboard_MultiKey"))
             state += "*";
         return letter + state;
