@@ -6,7 +6,8 @@ public class ResizeFontTranslation : MonoBehaviour
 	{
 		// Runs once at Start, so scale and position changes apply to the values set in the scene,
 		// not to earlier changes. Only the first matching language branch runs, and any other
-		// language leaves the transform unchanged.
+		// language leaves the transform unchanged. The codes are TextManager_NotCollection.GetLang()'s
+		// ("pt", "cz", "zhcn").
 		if (TextManager_NotCollection.GetLang() == "ja")
 		{
 			// A percentage of the current scale. Values at or above 100 are ignored, so this can
@@ -33,7 +34,7 @@ public class ResizeFontTranslation : MonoBehaviour
 				base.transform.localPosition = new Vector3(base.transform.localPosition.x, this.YKorean, base.transform.localPosition.z);
 			}
 		}
-		else if (TextManager_NotCollection.GetLang() == "pt-rBR")
+		else if (TextManager_NotCollection.GetLang() == "pt")
 		{
 			if (this.PTBRResize < 100f)
 			{
@@ -54,14 +55,14 @@ public class ResizeFontTranslation : MonoBehaviour
 				base.transform.localScale = new Vector3(base.transform.localScale.x * (this.SpanishResize / 100f), base.transform.localScale.y * (this.SpanishResize / 100f), base.transform.localScale.z);
 			}
 		}
-		else if (TextManager_NotCollection.GetLang() == "cs")
+		else if (TextManager_NotCollection.GetLang() == "cz")
 		{
 			if (this.CzechResize < 100f)
 			{
 				base.transform.localScale = new Vector3(base.transform.localScale.x * (this.CzechResize / 100f), base.transform.localScale.y * (this.CzechResize / 100f), base.transform.localScale.z);
 			}
 		}
-		else if (TextManager_NotCollection.GetLang() == "zh-rCN")
+		else if (TextManager_NotCollection.GetLang() == "zhcn")
 		{
 			if (this.ChineseResize < 100f)
 			{

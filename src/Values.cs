@@ -684,8 +684,8 @@ public static class Values
     }
 
     /// <summary>
-    /// Maps the UI language code to the word language. The UI code "ptbr" maps to the word code
-    /// "pt", and any unlisted code falls back to English.
+    /// Maps the UI language code (TextManager_NotCollection.GetLang) to the word language; any
+    /// unlisted code falls back to English.
     /// </summary>
     public static void loadLangueDefault()
     {
@@ -738,7 +738,7 @@ public static class Values
             KeyboardSelected = allKeyboards.Qwerty;
         }
         else
-            if (TextManager_NotCollection.GetLang() == "ptbr")
+            if (TextManager_NotCollection.GetLang() == "pt")
         {
             langueSelected = allLangues.Portuguese;
             Loader.words_lang = "pt";
