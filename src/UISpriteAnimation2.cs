@@ -99,6 +99,7 @@ public class UISpriteAnimation2 : MonoBehaviour
 		nbFramesAnim=0;
 		
 		isPlay=true;
+		rate = 1f/mFPS;
 
 		if (sprite == null) sprite = GetComponent<UISprite>();
 		// The animation must have at least one frame sprite, or this index throws.
@@ -128,8 +129,7 @@ public class UISpriteAnimation2 : MonoBehaviour
 
 		if (sprite == null) sprite = GetComponent<UISprite>();
 
-		// rate is set only through framesPerSecond; if never set it stays 0 and a frame advances
-		// on every update.
+		// rate is set from mFPS when an animation plays and when framesPerSecond is assigned.
 		if (Application.isPlaying && animCurrent>=0 && listAnim[animCurrent].listFrameSprite.Count > 0 && isPlay && mFPS > 0f)
 		{
 			time += Time.deltaTime;
