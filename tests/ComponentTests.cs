@@ -396,6 +396,7 @@ public class ComponentTests : GameTest
         Assert.True(bubble == null);
         Assert.Equal(id < 5 ? 1 : 0, Field(game, "bonusUsed"));
         Assert.Equal(id < 5 ? 0 : 1, Field(game, "malusUsed"));
+        Assert.Empty(EngineHost.errors);
     }
 
     // ---- small helpers ----
