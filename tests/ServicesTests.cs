@@ -22,7 +22,8 @@ public class ServicesTests : GameTest
 
     static int CloudInt(int field)
     {
-        return BitConverter.ToInt32(GS.AppState.stored[0], field * 4);
+        FieldInfo stored = typeof(GS.AppState).GetField("stored", BindingFlags.NonPublic | BindingFlags.Static);
+        return BitConverter.ToInt32(((Dictionary<int, byte[]>)stored.GetValue(null))[0], field * 4);
     }
 
     static void SignIn()

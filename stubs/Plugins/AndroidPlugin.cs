@@ -153,7 +153,7 @@ namespace AndroidPlugin
         /// <summary>Saved game data in the cloud, by key.</summary>
         public static class AppState
         {
-            public static readonly Dictionary<int, byte[]> stored = new Dictionary<int, byte[]>();
+            internal static readonly Dictionary<int, byte[]> stored = new Dictionary<int, byte[]>();
 
             public static void updateImmediate(int key, byte[] data)
             {
