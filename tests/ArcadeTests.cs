@@ -268,14 +268,10 @@ public class ArcadeTests : GameTest
     public void BubbleRollsOnlyAfterAHundredSecondsOfPlay()
     {
         StartArcade();
-        Player.Wait(99);
+        Player.Wait(99.5f - Field<float>("bubbleTimer"));
         Assert.Equal(-1, Field<int>("randomAct"));
-        float played = 99;
-        while (Field<int>("randomAct") == -1 && played < 1200)
-        {
+        for (int played = 100; Field<int>("randomAct") == -1 && played < 1200; played++)
             Player.Wait(1);
-            played++;
-        }
         Assert.NotEqual(-1, Field<int>("randomAct"));
     }
 
