@@ -44,10 +44,11 @@ public class ArcadeTests : GameTest
         Player.Wait(4);
     }
 
-    /// <summary>A row of the word's length made of letters the word does not hold.</summary>
-    static string WrongRow()
+    /// <summary>A row of the word's length made of letters the word does not hold; skip takes
+    /// other letters.</summary>
+    static string WrongRow(int skip = 0)
     {
-        return new string("QZXJKVWYFGHBMP".Where(c => !Word.Contains(c)).Take(Word.Length).ToArray());
+        return new string("QZXJKVWYFGHBMPCDLNRTSAEIOU".Where(c => !Word.Contains(c)).Skip(skip).Take(Word.Length).ToArray());
     }
 
     static void FailWord()
@@ -103,6 +104,7 @@ public class ArcadeTests : GameTest
         FailWord();
         Player.Wait(0.5f);
         Assert.True(Get<UITexture>("livePointsSprite2").alpha < 1);
+        Assert.True(Game.livePointsSprite[2].transform.localPosition.y < 288);
         Player.Wait(1);
         Assert.False(Active("livePointsSprite2"));
         Assert.True(Active("livePointsSprite1"));
@@ -139,6 +141,21 @@ public class ArcadeTests : GameTest
         Player.Wait(1);
         Assert.False(Active("btn_Vision") || Active("btn_LettreMagique"));
         Assert.Equal(380, Game.bonus_stone.transform.localPosition.y);
+    }
+
+    [Fact]
+    public void OpeningTheStoneSendsTheBubbleAwayFirst()
+    {
+        StartArcade();
+        Game.LaunchBubble();
+        Player.Wait(2);
+        OpenStone();
+        Assert.Equal(-1, Field<int>("randomAct"));
+        Assert.False(Active("randomSprite"));
+        Assert.True(Active("btn_Vision"));
+        Player.Wait(1);
+        Assert.Equal(380, Game.randomItem.transform.localPosition.y);
+        Assert.Equal(200, Game.bonus_stone.transform.localPosition.y);
     }
 
     [Fact]
@@ -325,10 +342,12 @@ public class ArcadeTests : GameTest
     [Fact]
     public void VoleurDarkensTheScreenAndStealsTypedLetters()
     {
-        StartArcade();
-        string row = WrongRow();
-        Player.Type(row);
-        Player.Wait(1);
+        StartArcade("btn_normal");
+        string row = WrongRow() + WrongRow(Word.Length);
+        Player.Type(WrongRow());
+        Player.Wait(2);
+        Player.Type(WrongRow(Word.Length));
+        Player.Wait(2);
         Game.Voleur();
         Assert.True(Active("blackPrefab"));
         string left = Field<string>("alltyped");
@@ -339,5 +358,61 @@ public class ArcadeTests : GameTest
         Assert.All(stolen, c => Assert.Equal(new Color(0, 0, 0), Key(c).letterLabel.color));
         Player.Wait(2.1f);
         Assert.False(Active("blackPrefab"));
+    }
+
+    static void AssertArrowAt(GameObject button)
+    {
+        Assert.True(Game.tutoArrow.gameObject.activeInHierarchy);
+        Assert.Equal(button.transform.localPosition.x, Game.tutoArrow.transform.localPosition.x);
+    }
+
+    [Fact]
+    public void ArcadeTutorialPointsAtEachBonusInTurnAndEndsOnTheThirdWord()
+    {
+        StartArcade("btn_normal", true);
+        Values.nbVision = 1;
+        Assert.Equal("BONUS", Word);
+        Player.Type("BORED");
+        Player.Wait(1);
+        Assert.True(Active("btn_LettreMagique"));
+        Player.Tap("btn_Vision");
+        Assert.Equal(1, Values.nbVision);
+        Player.Type("B");
+        Assert.Equal(0, Field<int>("letterAct"));
+        Player.Wait(2);
+        AssertArrowAt(Game.btn_LettreMagique);
+        Player.Tap("btn_LettreMagique");
+        Assert.Equal("N", Cell(2).getLetter());
+        Player.Wait(3.5f);
+        AssertArrowAt(Game.btn_Vanish);
+        Player.Tap("btn_Vanish");
+        Assert.Equal(8, Keys.Count(k => k.removed));
+        Player.Wait(2);
+        AssertArrowAt(Game.btn_Apparition);
+        Player.Tap("btn_Apparition");
+        Assert.True(Key('U').almost && Key('S').almost);
+        Player.Wait(3.5f);
+        Player.Type("BONUS");
+        Player.Wait(5);
+        Assert.Equal("VISION", Word);
+        Player.Type("VISITS");
+        Player.Wait(1);
+        AssertArrowAt(Game.btn_Vision);
+        Player.Tap("btn_Vision");
+        Assert.Contains("VISION", Game.PanelGame.GetComponentsInChildren<PopupMessage>().Single().label.text);
+        Player.Wait(5.5f);
+        Player.Type("VISION");
+        Player.Wait(5);
+        Assert.Equal("SOLUTION", Word);
+        Player.Type("SHUFFLED");
+        Player.Wait(1);
+        AssertArrowAt(Game.btn_Finnish);
+        Player.Tap("btn_Finnish");
+        Assert.Equal("SOLUTION", string.Concat(Enumerable.Range(0, 8).Select(i => Cell(i).getLetter())));
+        Player.Wait(3.5f);
+        Player.Type("SOLUTION");
+        Player.Wait(1);
+        Assert.False(Values.showTutoArcade);
+        Assert.Contains("tutoArcade\t0", System.IO.File.ReadAllLines(prefs));
     }
 }
