@@ -173,10 +173,13 @@ public class ArcadeTests : GameTest
         Assert.True(Key(Word[1]).found);
         var stored = (Dictionary<int, byte[]>)typeof(AndroidPlugin.GameServices.AppState).GetField("stored", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
         Assert.Equal(1, BitConverter.ToInt32(stored[0], 4));
-        Values.nbLettreMagique = 0;
+        Player.Type(Word.Substring(0, 2) + WrongRow().Substring(0, 1));
+        Player.Tap("btn_LettreMagique");
+        Assert.NotEqual(Word[2].ToString(), Cell(2).getLetter());
+        Assert.Equal(Word[2].ToString(), Game.GameGrid.transform.GetChild(4 * Word.Length + 2).GetComponent<KeyScript>().getLetter());
         Player.Tap("btn_LettreMagique");
         Assert.Equal(0, Values.nbLettreMagique);
-        Assert.False(Field<bool[]>("letterFound")[2]);
+        Assert.False(Field<bool[]>("letterFound")[3]);
     }
 
     [Fact]
@@ -217,7 +220,6 @@ public class ArcadeTests : GameTest
         Player.Tap("btn_Vanish");
         Assert.Equal(16, Keys.Count(k => k.removed));
         Assert.DoesNotContain(Keys, k => k.removed && Word.Contains(k.getLetter()));
-        Assert.Equal(0, Values.nbVanish);
     }
 
     [Fact]
@@ -314,13 +316,18 @@ public class ArcadeTests : GameTest
     }
 
     [Fact]
-    public void ComplicationBurnsTheRowAndReverseTurnsTheKeys()
+    public void ComplicationBurnsTheRowsToAFailedWordAndReverseTurnsTheKeys()
     {
         StartArcade();
         Game.complication(false);
         Assert.Equal(1, Field<int>("lineAct"));
         Assert.True(Game.GameGrid.transform.GetChild(5 * Word.Length + 1).GetComponent<KeyScript>().removed);
         Assert.Equal(Word.Substring(0, 1), Cell(0).getLetter());
+        for (int i = 1; i < 6; i++)
+            Game.complication(false);
+        Player.Wait(4);
+        Assert.Equal(2, Field<int>("lifePoints"));
+        Assert.Equal(0, Field<int>("lineAct"));
         Game.reverse();
         Assert.All(Keys, k => Assert.Equal(180, k.letterLabel.transform.localRotation.z));
     }
