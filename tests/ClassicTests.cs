@@ -109,22 +109,6 @@ public class ClassicTests : GameTest
         return Field<GameObject>("popupTemp").GetComponent<PopupMessage>().label.text.Replace("\n", " / ");
     }
 
-    static string Output(Action action)
-    {
-        TextWriter old = Console.Out;
-        StringWriter writer = new StringWriter();
-        Console.SetOut(writer);
-        try
-        {
-            action();
-        }
-        finally
-        {
-            Console.SetOut(old);
-        }
-        return writer.ToString();
-    }
-
     static void NoErrors()
     {
         Assert.Empty(EngineHost.errors);
@@ -278,7 +262,7 @@ public class ClassicTests : GameTest
         for (int row = 0; row < 6; row++)
             Submit("zqzq");
         GoodJob end = Camera.main.GetComponent<GoodJob>();
-        string output = Output(() => Player.Wait(4.1f));
+        string output = Printed(() => Player.Wait(4.1f));
         Assert.Contains("would ask the player to rate", output);
         Assert.Equal(0, PlayerPrefs.GetInt("ask4rate"));
         Assert.True(Active("PanelGoodJob"));
@@ -376,9 +360,9 @@ public class ClassicTests : GameTest
         Play("btn_kid");
         string word = Word;
         Player.Type(word.Substring(0, 3).ToLower());
-        Assert.DoesNotContain("wiktionary", Output(() => Player.Tap(Cell(0, 1).gameObject)));
+        Assert.DoesNotContain("wiktionary", Printed(() => Player.Tap(Cell(0, 1).gameObject)));
         Submit(word.Substring(3).ToLower());
-        string output = Output(() => Player.Tap(Cell(0, 1).gameObject));
+        string output = Printed(() => Player.Tap(Cell(0, 1).gameObject));
         Assert.Contains("would open https://en.m.wiktionary.org/wiki/" + word.ToLower(), output);
         NoErrors();
     }

@@ -34,6 +34,23 @@ public abstract class GameTest : IDisposable
         return go != null && go.activeInHierarchy;
     }
 
+    /// <summary>Runs an action and returns what it printed.</summary>
+    protected static string Printed(Action action)
+    {
+        TextWriter console = Console.Out;
+        StringWriter printed = new StringWriter();
+        Console.SetOut(printed);
+        try
+        {
+            action();
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return printed.ToString();
+    }
+
     public void Dispose()
     {
         EngineHost.UnloadAll();

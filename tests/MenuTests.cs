@@ -188,7 +188,7 @@ public class MenuTests : GameTest
         Assert.True(Active("aboutPopup"));
         Assert.False(Active("PanelSettings"));
 
-        string printed = StartTests.Printed(() => Tap("privacypolicy", 0));
+        string printed = Printed(() => Tap("privacypolicy", 0));
         Assert.Contains("[privacy]", printed);
 
         Back(0);
@@ -271,9 +271,9 @@ public class MenuTests : GameTest
         Start();
         PluginScript.Instance.GPGSLogin();
 
-        Assert.Contains("[ads] would show the maker's other games", StartTests.Printed(() => Tap("btn_moreGames", 0)));
-        Assert.Contains("[share] would open the maker's social page", StartTests.Printed(() => Tap("btn_facebook", 0)));
-        string share = StartTests.Printed(() => Tap("btn_share", 0));
+        Assert.Contains("[ads] would show the maker's other games", Printed(() => Tap("btn_moreGames", 0)));
+        Assert.Contains("[share] would open the maker's social page", Printed(() => Tap("btn_facebook", 0)));
+        string share = Printed(() => Tap("btn_share", 0));
         Assert.Contains("I am playing Word Pyramid! Join me: " + PluginScript.Instance.googlshare, share);
         foreach (int id in new[] { 32, 33, 34 })
         {
@@ -282,7 +282,7 @@ public class MenuTests : GameTest
         }
 
         Player.Find("PanelHome").transform.FindChild("btn_newsletter").gameObject.SetActive(true);
-        Assert.Contains("[browser] would open " + PluginScript.Instance.newsletterURl, StartTests.Printed(() => Tap("btn_newsletter", 0)));
+        Assert.Contains("[browser] would open " + PluginScript.Instance.newsletterURl, Printed(() => Tap("btn_newsletter", 0)));
     }
 
     static void Tap(string name, float seconds)

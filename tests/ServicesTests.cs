@@ -33,22 +33,6 @@ public class ServicesTests : GameTest
         Player.Wait(2);
     }
 
-    /// <summary>Runs an action and returns what it printed.</summary>
-    static string Printed(Action action)
-    {
-        TextWriter console = Console.Out;
-        StringWriter printed = new StringWriter();
-        Console.SetOut(printed);
-        try
-        {
-            action();
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
-        return printed.ToString();
-    }
 
     static void StartGame(string mode)
     {

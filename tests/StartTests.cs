@@ -78,21 +78,4 @@ public class StartTests : GameTest
         FieldInfo field = typeof(GameCamera).GetField("wordAct", BindingFlags.Instance | BindingFlags.NonPublic);
         return (string)field.GetValue(Camera.main.GetComponent<GameCamera>());
     }
-
-    /// <summary>What the action prints on standard output.</summary>
-    internal static string Printed(Action action)
-    {
-        TextWriter console = Console.Out;
-        StringWriter printed = new StringWriter();
-        Console.SetOut(printed);
-        try
-        {
-            action();
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
-        return printed.ToString();
-    }
 }
