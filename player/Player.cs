@@ -173,6 +173,16 @@ public static class Player
             screen.AppendLine();
             screen.AppendLine("  (letter=placed, letter? misplaced, letter! not a word, letter- removed, letter* repeated)");
         }
+        // Arcade: the life icons and the random bubble's icon have no text of their own.
+        int lives = 0;
+        for (int i = 0; i < 3; i++)
+            if (Find("livePointsSprite" + i) != null)
+                lives++;
+        if (lives > 0)
+            screen.AppendLine("  lives: " + lives);
+        GameObject bubble = Find("randomSprite");
+        if (bubble != null)
+            screen.AppendLine("  bubble (randomItem): " + bubble.GetComponent<UISprite>().spriteName);
         return screen.ToString();
     }
 
