@@ -276,7 +276,7 @@ public class ServicesTests : GameTest
         Values.totalCoins = 5;
         Player.Tap("btn_shop");
         Player.Wait(3);
-        ManagerVars.Instance.OnInApp(true, PluginProps.InAppType.InAppBuyed, "com.renrivan.game.LostWords.10000coins");
+        ManagerVars.Instance.OnInApp(true, PluginProps.InAppType.InAppBuyed, PluginScript.Instance.listInApp[1].identifier);
         Assert.Equal(10005, Values.totalCoins);
         Assert.Contains("vibration\t2", File.ReadAllLines(prefs));
         Assert.Equal("10005", Get<UILabel>("labelShopAllCoins").text);

@@ -74,11 +74,9 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public bool isPlaying;
-
+        /// <summary>No renderer here: there is nothing to show.</summary>
         public void Play()
         {
-            isPlaying = true;
         }
     }
 }
