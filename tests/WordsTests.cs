@@ -148,4 +148,19 @@ public class WordsTests : GameTest
         Assert.Equal("Not enough coins!", TextManager_NotCollection.GetText("res_notenough"));
         Assert.Equal("no_such_key", TextManager_NotCollection.GetText("no_such_key"));
     }
+
+    [Fact]
+    public void EveryLanguageOfTheTextManagerHasEveryText()
+    {
+        string[] codes = { "af", "ar", "eu", "by", "bg", "ca", "zh", "cz", "da", "nl", "en", "et", "fo", "fi", "fr",
+            "de", "el", "iw", "hu", "is", "id", "it", "ja", "ko", "lv", "lt", "no", "pl", "pt", "ro", "ru", "hr", "sk",
+            "sl", "es", "sv", "th", "tr", "uk", "vi", "zhcn", "zhtw" };
+        string[] ids = File.ReadLines(Path.Combine(AppContext.BaseDirectory, "Resources", "Languages", "string-en.txt"))
+            .Where(l => l.StartsWith("msgid \"")).Select(l => l.Substring(7, l.Length - 8)).ToArray();
+        foreach (string code in codes)
+        {
+            Assert.True(TextManager_NotCollection.LoadLanguage("string-" + code), code);
+            Assert.All(ids, id => Assert.NotEqual(id, TextManager_NotCollection.GetText(id)));
+        }
+    }
 }
