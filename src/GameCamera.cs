@@ -414,6 +414,10 @@ public class GameCamera : MonoBehaviour
         // showGamePanel(true) subtracts the same amount, so the two must stay paired.
         PanelGame.transform.localPosition = new Vector3(PanelGame.transform.localPosition.x + 3000, PanelGame.transform.localPosition.y, PanelGame.transform.localPosition.z);
         changeCheckbox();
+        for (int i = 0; i < 6; ++i)
+        {
+            KeyboardSelectorLetters[i].GetComponent<KeyScript>().letterLabel.text = Values.getKeyboard()[i];
+        }
         PanelPause.SetActiveRecursively(true);
         TweenAlpha ta = PanelPause.GetComponent<TweenAlpha>();
         ta.from = 0;
@@ -606,7 +610,7 @@ public class GameCamera : MonoBehaviour
                         }
                     }
                 }
-                else
+                else if ((int)bubbleTimer % tryToPopBubble != 0)
                 {
                     triedAtThisSecond = false;
                 }
@@ -1404,6 +1408,7 @@ public class GameCamera : MonoBehaviour
             {
                 Values.nbLettreMagique--;
                 ManagerVars.instance.pushToCloud();
+                Values.updateMagicLetter();
                 PluginScript.Instance.track("InGame/UseBonus/LettreMagique");
             }
             else
@@ -1460,6 +1465,7 @@ public class GameCamera : MonoBehaviour
             {
                 Values.nbApparition--;
                 ManagerVars.instance.pushToCloud();
+                Values.updateApparition();
                 PluginScript.Instance.track("InGame/UseBonus/Apparition");
             }
             else
@@ -1498,6 +1504,7 @@ public class GameCamera : MonoBehaviour
             {
                 Values.nbFinnish--;
                 ManagerVars.instance.pushToCloud();
+                Values.updateFinnish();
                 PluginScript.Instance.track("InGame/UseBonus/Finnish");
             }
             else
@@ -1539,6 +1546,7 @@ public class GameCamera : MonoBehaviour
             {
                 Values.nbVanish--;
                 ManagerVars.instance.pushToCloud();
+                Values.updateVanish();
                 PluginScript.Instance.track("InGame/UseBonus/Vanish");
             }
             else
@@ -1601,6 +1609,7 @@ public class GameCamera : MonoBehaviour
             {
                 Values.nbVision--;
                 ManagerVars.instance.pushToCloud();
+                Values.updateVision();
                 PluginScript.Instance.track("InGame/UseBonus/Vision");
             }
             else

@@ -443,6 +443,7 @@ public class GoodJob : MonoBehaviour
     {
     	
         labelCoinEarned.text = coinsEarnedAct + "";
+        labelCoinTotal.text = (Values.totalCoins - coinsEarnedAct) + "";
 
         coinEarned.SetActiveRecursively(true);
         coinTotal.SetActiveRecursively(true);

@@ -483,6 +483,7 @@ public class HomeCamera : MonoBehaviour
 	public void changeLangueSelector()
 	{
 		langueSelectorLabel.text = Values.langueSelected.ToString();
+		changeKeyboardSelector();
 	}
 	public void changeCheckbox()
 	{

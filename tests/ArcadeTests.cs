@@ -243,6 +243,42 @@ public class ArcadeTests : GameTest
     }
 
     [Fact]
+    public void StoredBonusesUsedAreCountedAndPushedAtTheGamesEnd()
+    {
+        StartArcade();
+        PluginScript.Instance.GPGSLogin();
+        Values.nbLettreMagique = 1;
+        Values.nbVanish = 1;
+        OpenStone();
+        Player.Tap("btn_LettreMagique");
+        Player.Tap("btn_Vanish");
+        for (int life = 0; life < 3; life++)
+        {
+            FailWord();
+            Player.Wait(6);
+        }
+        Assert.True(Active("PanelGoodJob"));
+        Assert.Equal(1, AndroidPlugin.GameServices.Achievements.kept.Find(a => a.id == "achievement_26").currentSteps);
+        Assert.Equal(1, AndroidPlugin.GameServices.Achievements.kept.Find(a => a.id == "achievement_29").currentSteps);
+    }
+
+    [Fact]
+    public void BubbleRollsOncePerEvenSecond()
+    {
+        StartArcade();
+        Player.Wait(101.9f - Field<float>("bubbleTimer"));
+        while (Field<float>("bubbleTimer") < 102)
+            Player.Wait(Player.Frame);
+        int frames = 0;
+        for (; (int)Field<float>("bubbleTimer") == 102; frames++)
+        {
+            Assert.True(Field<bool>("triedAtThisSecond"));
+            Player.Wait(Player.Frame);
+        }
+        Assert.True(frames > 25);
+    }
+
+    [Fact]
     public void BubbleCyclesItsIconAndATapAppliesItAfterASecond()
     {
         StartArcade();

@@ -35,9 +35,9 @@ public class ClassicTests : GameTest
     }
 
     /// <summary>A classic game started from the home screen with that difficulty button.</summary>
-    static void Play(string difficulty, bool tutorial = false)
+    static void Play(string difficulty, bool tutorial = false, string lang = "en_US.UTF-8")
     {
-        Start();
+        Start(lang);
         if (!tutorial)
             Values.showTuto = false;
         Player.Tap("btn_play");
@@ -296,6 +296,29 @@ public class ClassicTests : GameTest
         Assert.True(Active("PanelHome"));
         Assert.False(Game.isPlaying);
         NoErrors();
+    }
+
+    [Fact]
+    public void EndScreenOfAGameWithoutCoinsShowsTheCoinTotal()
+    {
+        Play("btn_kid");
+        Values.totalCoins = 35;
+        for (int row = 0; row < 6; row++)
+            Submit("zqzq");
+        Player.Wait(12);
+        GoodJob end = Camera.main.GetComponent<GoodJob>();
+        Assert.True(end.coinTotal.activeSelf);
+        Assert.Equal("0", end.labelCoinEarned.text);
+        Assert.Equal("35", end.labelCoinTotal.text);
+    }
+
+    [Fact]
+    public void DanishKeyboardHasEachOfItsOwnLettersOnce()
+    {
+        Play("btn_kid", lang: "da_DK.UTF-8");
+        string[] letters = Game.KeyboardGrid.GetComponentsInChildren<KeyScript>().Select(k => k.getLetter()).ToArray();
+        foreach (string letter in new[] { "æ", "ø", "å" })
+            Assert.Single(letters, letter);
     }
 
     [Fact]

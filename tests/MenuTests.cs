@@ -106,6 +106,26 @@ public class MenuTests : GameTest
     }
 
     [Fact]
+    public void KeyboardPreviews_SettingsAndPauseShowTheKeyboardOfTheLanguage()
+    {
+        Start();
+        Tap("btn_settings", 2);
+        Assert.Equal("QWERTY", SelectorLetters());
+        Tap("SettingsLangueNext", 0);
+        Assert.Equal("QWERTZ", SelectorLetters());
+        Back(2);
+        Values.showTuto = false;
+        Tap("btn_play", 3);
+        Tap("btn_classic", 3);
+        Tap("btn_kid", 4);
+        Tap("btn_pause", 1);
+        string pause = "";
+        foreach (GameObject letter in Camera.main.GetComponent<GameCamera>().KeyboardSelectorLetters)
+            pause += letter.GetComponent<KeyScript>().letterLabel.text;
+        Assert.Equal("QWERTZ", pause);
+    }
+
+    [Fact]
     public void Settings_LanguageAndKeyboardArrowsWrapAtBothEnds()
     {
         Start();
