@@ -21,8 +21,8 @@ public static class Player
         EngineHost.Run(seconds, Frame);
     }
 
-    /// <summary>The first active object of that name (a clone answers to its prefab's name too),
-    /// depth-first from the scene's roots.</summary>
+    /// <summary>The first active object of that name on the screen (a clone answers to its
+    /// prefab's name too), depth-first from the scene's roots.</summary>
     public static GameObject Find(string name)
     {
         foreach (GameObject root in Roots())
@@ -38,7 +38,7 @@ public static class Player
     {
         if (!t.gameObject.activeSelf)
             return null;
-        if (t.name == name || t.name == name + "(Clone)")
+        if ((t.name == name || t.name == name + "(Clone)") && OnScreen(t))
             return t.gameObject;
         for (int i = 0; i < t.childCount; i++)
         {
@@ -47,6 +47,13 @@ public static class Player
                 return found;
         }
         return null;
+    }
+
+    /// <summary>Whether the object stands on the 600 x 1000 screen around the camera, as a phone
+    /// shows it (the pause pushes the game panel 3000 units aside).</summary>
+    static bool OnScreen(Transform t)
+    {
+        return Math.Abs(t.position.x) <= Screen.width / 2 && Math.Abs(t.position.y) <= Screen.height / 2;
     }
 
     static List<GameObject> Roots()
@@ -123,7 +130,7 @@ public static class Player
         for (int i = 0; i < grid.transform.childCount; i++)
         {
             KeyScript key = grid.transform.GetChild(i).GetComponent<KeyScript>();
-            if (key != null && key.gameObject.activeSelf && key.background.gameObject.activeSelf && match(key))
+            if (key != null && key.gameObject.activeSelf && key.background.gameObject.activeSelf && OnScreen(key.transform) && match(key))
                 return key;
         }
         return null;
@@ -190,10 +197,11 @@ public static class Player
     {
         if (!t.gameObject.activeSelf || t.name == "GameGrid" || t.name == "KeyboardGrid")
             return;
-        if (t.name.StartsWith("Panel") || t.name.StartsWith("popupPrefab") || t.name.StartsWith("yesNoPrefab") || t.name == "aboutPopup")
+        bool shown = OnScreen(t);
+        if (shown && (t.name.StartsWith("Panel") || t.name.StartsWith("popupPrefab") || t.name.StartsWith("yesNoPrefab") || t.name == "aboutPopup"))
             panels.Add(t.name);
         UILabel label = t.GetComponent<UILabel>();
-        if (label != null && label.text != "")
+        if (shown && label != null && label.text != "")
             labels.Add((t.parent != null ? t.parent.name + "/" : "") + t.name + ": " + label.text.Replace("\n", " / "));
         for (int i = 0; i < t.childCount; i++)
             Collect(t.GetChild(i), panels, labels);
@@ -207,13 +215,30 @@ public static class Player
             return key.isOnKeyboard ? "" : "_";
         string letter = key.getLetter();
         Color c = key.letterLabel.color;
-        // Grid cells keep their flags from earlier rows and words (setLetter clears none): their
-        // colour tells (a known letter is shown half transparent).
-        bool flags = key.isOnKeyboard;
-        string state = flags && key.removed ? "-" : (flags && key.found) || (c.g > 0.5f && c.r < 0.1f) || c.a < 0.9f ? "=" : (flags && key.almost) || (c.r > 0.9f && c.g > 0.3f) ? "?" : c.r > 0.9f ? "!" : "";
+        // Read by colour, as they look: the flags outlive the row and the word (setLetter clears
+        // none), the memory penalty and the voleur. A known letter is shown half transparent; red
+        // is a removed key on the keyboard and a non-word in the grid.
+        string state = (c.g > 0.5f && c.r < 0.1f) || c.a < 0.9f ? "=" : c.r > 0.9f && c.g > 0.3f ? "?" : c.r > 0.9f ? (key.isOnKeyboard ? "-" : "!") : "";
         if (key.icon.gameObject.activeSelf && key.icon.spriteName.StartsWith("Keyboard_MultiKey"))
             state += "*";
         return letter + state;
+    }
+
+    /// <summary>Taps the grid cell at "ROW COLUMN", both counted from 1 as show numbers them.</summary>
+    static void TapCell(string place)
+    {
+        string[] numbers = place.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+        GameObject grid = Find("GameGrid");
+        int row, column;
+        int perRow = grid == null ? 0 : grid.GetComponent<UIGrid>().maxPerLine;
+        int rows = perRow > 0 ? grid.transform.childCount / perRow : 0;
+        if (numbers.Length != 2 || !int.TryParse(numbers[0], out row) || !int.TryParse(numbers[1], out column)
+            || row < 1 || row > rows || column < 1 || column > perRow)
+        {
+            Console.WriteLine("no cell " + place);
+            return;
+        }
+        Tap(grid.transform.GetChild((rows - row) * perRow + column - 1).gameObject);
     }
 
     /// <summary>Runs one command line; false when the player should stop.</summary>
@@ -230,7 +255,10 @@ public static class Player
                 Console.Write(Show());
                 break;
             case "tap":
-                Tap(argument);
+                if (argument.StartsWith("cell "))
+                    TapCell(argument.Substring(5));
+                else
+                    Tap(argument);
                 break;
             case "type":
                 Type(argument);
@@ -256,7 +284,7 @@ public static class Player
             case "quit":
                 return false;
             default:
-                Console.WriteLine("unknown command " + words[0] + " (show, tap NAME, type LETTERS, del, wait SECONDS, back, pause, resume, quit)");
+                Console.WriteLine("unknown command " + words[0] + " (show, tap NAME, tap cell ROW COLUMN, type LETTERS, del, wait SECONDS, back, pause, resume, quit)");
                 break;
         }
         return !EngineHost.quitRequested;

@@ -218,6 +218,10 @@ public static class Scene
         game.GameGrid.AddComponent<GameGridScript>().LetterPrefab = key;
         game.KeyboardGrid = Go("KeyboardGrid", game.PanelGame, typeof(UIGrid), typeof(TweenPosition));
         game.KeyboardGrid.AddComponent<ClavierScript>().keyPrefab = key;
+        // The grid lays its keys from its origin (10 of 48 units a row): centred on the screen.
+        game.KeyboardGrid.transform.localPosition = new Vector3(-216, 0, 0);
+        game.KeyboardGrid.GetComponent<TweenPosition>().eventReceiver = camera;
+        game.KeyboardGrid.GetComponent<TweenPosition>().callWhenFinished = "startTuto";
         game.keyboardBackground = Go("keyboardBackground", game.PanelGame, typeof(TweenPosition));
         game.keyboardTimer = Go("keyboardTimer", game.PanelGame, typeof(TweenPosition));
         game.keyboardTimer.GetComponent<TweenPosition>().eventReceiver = camera;

@@ -382,6 +382,40 @@ public class ArcadeTests : GameTest
         Assert.Equal(1, Field<int>("letterAct"));
     }
 
+    /// <summary>The keys as show prints them.</summary>
+    static string[] KeysShown()
+    {
+        string keys = Player.Show().Split('\n').Single(l => l.StartsWith("  keys:"));
+        return keys.Substring(7).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+    }
+
+    [Fact]
+    public void ShowPrintsTheKeysAsTheyLookDuringMemoryAndAfterVoleur()
+    {
+        StartArcade();
+        string typed = Word.Substring(0, 2) + WrongRow().Substring(0, 2) + WrongRow(2);
+        Player.Type(typed.Substring(0, 4));
+        Player.Wait(2);
+        Player.Type(typed.Substring(4));
+        Player.Wait(2);
+        string[] before = KeysShown();
+        Game.Memory();
+        string[] during = KeysShown();
+        for (int i = 0; i < before.Length; i++)
+        {
+            if (Word.Contains(before[i].Substring(0, 1)))
+                Assert.StartsWith(before[i].Substring(0, 1) + "=", during[i]);
+            else
+                Assert.Equal(before[i], during[i]);
+        }
+        Player.Wait(3);
+        Game.Voleur();
+        string left = Field<string>("alltyped");
+        string[] stolen = typed.Where(c => !left.Contains(c)).Select(c => c.ToString()).ToArray();
+        Assert.NotEmpty(stolen);
+        Assert.All(stolen, letter => Assert.Contains(letter, KeysShown()));
+    }
+
     [Fact]
     public void VoleurDarkensTheScreenAndStealsTypedLetters()
     {

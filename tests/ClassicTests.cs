@@ -151,6 +151,15 @@ public class ClassicTests : GameTest
     }
 
     [Fact]
+    public void TutorialArrowIsOverTheFirstLetterOnceTheKeyboardHasSlidIn()
+    {
+        Play("btn_kid", tutorial: true);
+        float keyX = Key("B").transform.localPosition.x + Game.KeyboardGrid.transform.localPosition.x + Game.KeyboardGrid.GetComponent<UIGrid>().cellWidth / 2;
+        Assert.True(Game.tutoArrow.gameObject.activeSelf);
+        Assert.Equal(keyX, Game.tutoArrow.transform.localPosition.x, 3);
+    }
+
+    [Fact]
     public void RowsFillAndDeleteAndANonWordIsRedAndCostsTheRowOnNormal()
     {
         Play("btn_normal");
@@ -388,6 +397,31 @@ public class ClassicTests : GameTest
         string output = Printed(() => Player.Tap(Cell(0, 1).gameObject));
         Assert.Contains("would open https://en.m.wiktionary.org/wiki/" + word.ToLower(), output);
         NoErrors();
+    }
+
+    [Fact]
+    public void TapCellOpensTheDefinitionOfAWordFoundOnRowTwo()
+    {
+        Play("btn_kid");
+        string word = Word;
+        Submit("zqzq");
+        Submit(word.ToLower());
+        string output = Printed(() => Player.Execute("tap cell 2 1"));
+        Assert.Contains("would open https://en.m.wiktionary.org/wiki/" + word.ToLower(), output);
+    }
+
+    [Fact]
+    public void GamePushedAsideByThePauseIsNeitherShownNorTypedIntoAtHome()
+    {
+        Play("btn_kid");
+        Player.Tap("btn_pause");
+        Player.Wait(1.1f);
+        Player.Tap("pauseHomeButton");
+        Player.Wait(2);
+        string screen = Player.Show();
+        Assert.StartsWith("panels: PanelHome\n", screen);
+        Assert.DoesNotContain("row 1", screen);
+        Assert.False(Player.Type("abcd"));
     }
 
     [Fact]

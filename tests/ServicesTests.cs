@@ -302,11 +302,11 @@ public class ServicesTests : GameTest
     }
 
     [Fact]
-    public void AppOfTheDay_KeyReachesThePlugin()
+    public void AppOfTheDay_ReportedOnceAfterStart_KeyReachesThePlugin()
     {
-        Start();
-        Player.Find("MyEventHandler").GetComponent<MyEventHandler>().Mmusia_AppOfTheDayReady("aod-42");
-        Assert.Equal("aod-42", AppOfTheDayU5.Instance.key);
+        string printed = Printed(() => Start());
+        Assert.NotNull(AppOfTheDayU5.Instance.key);
+        Assert.Single(printed.Split('\n'), line => line == "[ads] app of the day ready: " + AppOfTheDayU5.Instance.key);
     }
 
     [Fact]

@@ -1,5 +1,6 @@
 // Stand-in for the maker's cross-promotion ("app of the day") plugin. A plain stand-in: no real
-// service; it keeps the key it is handed and prints one line.
+// service; once after start it reports a key of its own making, keeps the key it is handed and
+// prints one line.
 using System;
 using UnityEngine;
 
@@ -13,6 +14,14 @@ public class AppOfTheDayU5 : MonoBehaviour
     void Awake()
     {
         Instance = this;
+    }
+
+    /// <summary>The service reports its app of the day once after start, through the scene's event
+    /// handler, with a key of the day.</summary>
+    void Start()
+    {
+        if (AndroidPlugin.EventHandler.Current != null)
+            AndroidPlugin.EventHandler.Current.Mmusia_AppOfTheDayReady("app-of-the-day-" + DateTime.UtcNow.ToString("yyyyMMdd"));
     }
 
     public void AppOfTheDayReady(string key)
