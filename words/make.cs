@@ -21,16 +21,19 @@ foreach (Values.allLangues l in Enum.GetValues<Values.allLangues>())
 // The keyboard's letters; Danish adds its own three keys (ClavierScript.reset).
 string keys = string.Concat(Values.getKeyboard()).ToUpperInvariant() + (lang == "da" ? "ÅÆØ" : "");
 
+// Greek is written in capitals without accents.
+string Written(string w) => lang == "el" ? string.Concat(w.Select(c => Loader.Normalize(c.ToString()))).ToUpperInvariant() : w.ToUpperInvariant();
+
 SortedSet<string> kept = new SortedSet<string>(StringComparer.Ordinal);
 foreach (string line in File.ReadLines(args[1]))
 {
     string w = line.Trim();
     // Letters only (no apostrophe, hyphen, digit or dot); no capitalised entry (names), except
-    // German nouns; Greek is written in capitals without accents.
+    // German nouns.
     if (w.Length < 4 || w.Length > 10 || !w.All(char.IsLetter) || w.Skip(1).Any(char.IsUpper)
         || (char.IsUpper(w[0]) && lang != "de"))
         continue;
-    w = lang == "el" ? string.Concat(w.Select(c => Loader.Normalize(c.ToString()))).ToUpperInvariant() : w.ToUpperInvariant();
+    w = Written(w);
     if (w.All(c => keys.Contains(Loader.Normalize(c.ToString()))))
         kept.Add(w);
 }
@@ -38,7 +41,7 @@ foreach (string line in File.ReadLines(args[1]))
 foreach (string name in new[] { "tuto", "tutoArcade", "visionTuto" })
 {
     foreach (string w in (IEnumerable)typeof(Values).GetField(name + lang).GetValue(null))
-        kept.Add(lang == "el" ? string.Concat(w.Select(c => Loader.Normalize(c.ToString()))).ToUpperInvariant() : w);
+        kept.Add(Written(w));
 }
 
 string resources = Path.Combine(AppContext.BaseDirectory, "Resources", "allcaps");
