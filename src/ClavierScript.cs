@@ -73,7 +73,7 @@ public class ClavierScript : MonoBehaviour {
 		GameObject key;
 		for(int i = 0; i < keyboard.Length; ++i)
 		{
-			// "#" marks a gap in the layout; Danish fills it with "ø", other languages keep an
+			// "#" marks a gap in the layout; Danish fills it with "Ø", other languages keep an
 			// invisible placeholder key so rows stay aligned.
 			if(keyboard[i] != "#")
 			{
@@ -87,7 +87,7 @@ public class ClavierScript : MonoBehaviour {
 				{
 					key = NGUITools.AddChild(gameObject, keyPrefab);
 					key.transform.localScale = new Vector3(width, height, 1);
-					string magic = "ø";
+					string magic = "Ø";
 					key.GetComponent<KeyScript>().setKeyboardLetter(magic, r);
 				}
 				else
@@ -104,10 +104,10 @@ public class ClavierScript : MonoBehaviour {
 		{
 			key = NGUITools.AddChild(gameObject, keyPrefab);
 			key.transform.localScale = new Vector3(width, height, 1);
-			key.GetComponent<KeyScript>().setKeyboardLetter("å", r);
+			key.GetComponent<KeyScript>().setKeyboardLetter("Å", r);
 			key = NGUITools.AddChild(gameObject, keyPrefab);
 			key.transform.localScale = new Vector3(width, height, 1);
-			key.GetComponent<KeyScript>().setKeyboardLetter("æ", r);
+			key.GetComponent<KeyScript>().setKeyboardLetter("Æ", r);
 		}
 		key = NGUITools.AddChild(gameObject, keyPrefab);
 		key.transform.localScale = new Vector3(width, height, 1);

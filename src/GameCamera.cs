@@ -316,8 +316,8 @@ public class GameCamera : MonoBehaviour
             // Outside the classic tutorial, the first letter is pre-filled in the first row and
             // counted as typed.
             GameGrid.transform.GetChild(getHighlightIndex()).GetComponent<KeyScript>().setLetterFound(wordAct[0].ToString());
-            KeyboardGrid.GetComponent<ClavierScript>().found(wordAct[0].ToString());
-            alltyped += wordAct[0].ToString();
+            KeyboardGrid.GetComponent<ClavierScript>().found(Values.getNakedLetter(wordAct[0].ToString()));
+            alltyped += Values.getNakedLetter(wordAct[0].ToString());
             if (Values.DifficultySelected == Values.enumDifficulty.Easy)
             {
                 if (!(Values.GameModeSelected == Values.enumGameMode.Arcade && Values.showTutoArcade == true))

@@ -322,12 +322,25 @@ public class ClassicTests : GameTest
     }
 
     [Fact]
-    public void DanishKeyboardHasEachOfItsOwnLettersOnce()
+    public void DanishKeyboardHasEachOfItsOwnLettersOnceAndTypesWordsWithThem()
     {
-        Play("btn_kid", lang: "da_DK.UTF-8");
+        Play("btn_normal", lang: "da_DK.UTF-8");
         string[] letters = Game.KeyboardGrid.GetComponentsInChildren<KeyScript>().Select(k => k.getLetter()).ToArray();
-        foreach (string letter in new[] { "æ", "ø", "å" })
+        foreach (string letter in new[] { "Æ", "Ø", "Å" })
             Assert.Single(letters, letter);
+        Submit(Loader.getAllWords().First(w => w.Length == Word.Length && w.Contains('Æ') && w.Contains('Ø')));
+        Assert.DoesNotContain("!", Marks(0));
+    }
+
+    [Fact]
+    public void AnAccentedFirstLetterMarksTheKeyOfItsBaseLetter()
+    {
+        Play("btn_normal", lang: "fr_FR.UTF-8");
+        Info("wordAct").SetValue(Game, "ÉCOLIER");
+        typeof(GameCamera).GetMethod("newWord", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Game, null);
+        Player.Wait(Player.Frame);
+        Assert.Equal("É______", Row(0));
+        Assert.True(Key("E").found);
     }
 
     [Fact]
