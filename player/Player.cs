@@ -99,7 +99,8 @@ public static class Player
     {
         foreach (char letter in letters)
         {
-            KeyScript key = Key(k => !k.isBack && string.Equals(k.getLetter(), letter.ToString(), StringComparison.OrdinalIgnoreCase));
+            KeyScript key = Key(k => !k.isBack && k.getLetter() == letter.ToString())
+                ?? Key(k => !k.isBack && string.Equals(k.getLetter(), letter.ToString(), StringComparison.OrdinalIgnoreCase));
             if (key == null)
             {
                 Console.WriteLine("no key for " + letter);
