@@ -48,7 +48,7 @@ public class ArcadeTests : GameTest
     /// other letters.</summary>
     static string WrongRow(int skip = 0)
     {
-        return new string("QZXJKVWYFGHBMPCDLNRTSAEIOU".Where(c => !Word.Contains(c)).Skip(skip).Take(Word.Length).ToArray());
+        return new string("QZXJKVWYFGHBMPCDLNRTSAEIOU".Where(c => !Naked(Word).Contains(c)).Skip(skip).Take(Word.Length).ToArray());
     }
 
     static void FailWord()
@@ -99,7 +99,7 @@ public class ArcadeTests : GameTest
         StartArcade();
         PluginScript.Instance.GPGSLogin();
         Assert.True(Active("livePointsSprite0") && Active("livePointsSprite1") && Active("livePointsSprite2"));
-        Player.Type(Word);
+        Player.Type(Naked(Word));
         Player.Wait(5);
         FailWord();
         Player.Wait(0.5f);
@@ -111,7 +111,7 @@ public class ArcadeTests : GameTest
         Player.Wait(3);
         Assert.Single(Field<List<string>>("wordsFound").Skip(1));
         Assert.Equal(0, Field<int>("lineAct"));
-        Player.Type(Word);
+        Player.Type(Naked(Word));
         Player.Wait(5);
         Assert.Equal(new[] { 1, 1, 0 }, Field<int[]>("nbWordsDiscovered"));
         FailWord();
@@ -170,10 +170,10 @@ public class ArcadeTests : GameTest
         Assert.Equal("1", Counter(Game.btn_LettreMagique));
         Assert.True(Cell(1).found);
         Assert.Equal(Word[1].ToString(), Cell(1).getLetter());
-        Assert.True(Key(Word[1]).found);
+        Assert.True(Key(Naked(Word)[1]).found);
         var stored = (Dictionary<int, byte[]>)typeof(AndroidPlugin.GameServices.AppState).GetField("stored", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
         Assert.Equal(1, BitConverter.ToInt32(stored[0], 4));
-        Player.Type(Word.Substring(0, 2) + WrongRow().Substring(0, 1));
+        Player.Type(Naked(Word).Substring(0, 2) + WrongRow().Substring(0, 1));
         Player.Tap("btn_LettreMagique");
         Assert.NotEqual(Word[2].ToString(), Cell(2).getLetter());
         Assert.Equal(Word[2].ToString(), Game.GameGrid.transform.GetChild(4 * Word.Length + 2).GetComponent<KeyScript>().getLetter());
@@ -192,7 +192,7 @@ public class ArcadeTests : GameTest
         Player.Tap("btn_Apparition");
         Assert.Equal(0, Values.nbApparition);
         foreach (KeyScript key in Keys)
-            Assert.Equal(Word.Substring(1).Contains(key.getLetter()) && key.getLetter() != Word.Substring(0, 1), key.almost);
+            Assert.Equal(Naked(Word).Substring(1).Contains(key.getLetter()) && key.getLetter() != Naked(Word).Substring(0, 1), key.almost);
     }
 
     [Fact]
@@ -205,7 +205,7 @@ public class ArcadeTests : GameTest
         Assert.Equal(0, Values.nbFinnish);
         for (int i = 0; i < Word.Length; i++)
             Assert.Equal(Word[i].ToString(), Cell(i).getLetter());
-        Assert.All(Word, c => Assert.True(Key(c).found));
+        Assert.All(Naked(Word), c => Assert.True(Key(c).found));
     }
 
     [Fact]
@@ -219,7 +219,7 @@ public class ArcadeTests : GameTest
         Player.Tap("btn_Vanish");
         Player.Tap("btn_Vanish");
         Assert.Equal(16, Keys.Count(k => k.removed));
-        Assert.DoesNotContain(Keys, k => k.removed && Word.Contains(k.getLetter()));
+        Assert.DoesNotContain(Keys, k => k.removed && Naked(Word).Contains(k.getLetter()));
     }
 
     [Fact]
@@ -234,11 +234,11 @@ public class ArcadeTests : GameTest
         Assert.Equal(6, words.Length);
         Assert.Contains(Word, words);
         Assert.All(words, w => Assert.True(w.Length == Word.Length && w[0] == Word[0]));
-        Player.Type(Word.Substring(0, 2));
+        Player.Type(Naked(Word).Substring(0, 2));
         Assert.Equal(0, Field<int>("letterAct"));
         Player.Wait(5);
         Assert.Empty(Game.PanelGame.GetComponentsInChildren<PopupMessage>());
-        Player.Type(Word.Substring(0, 2));
+        Player.Type(Naked(Word).Substring(0, 2));
         Assert.Equal(2, Field<int>("letterAct"));
     }
 
@@ -374,11 +374,11 @@ public class ArcadeTests : GameTest
         StartArcade("btn_normal");
         Game.Memory();
         Assert.All(Keys, k => Assert.Equal(Word.Contains(k.getLetter()), k.found));
-        Player.Type(Word.Substring(0, 1));
+        Player.Type(Naked(Word).Substring(0, 1));
         Assert.Equal(0, Field<int>("letterAct"));
         Player.Wait(2.5f);
-        Assert.Equal(new[] { Word.Substring(0, 1) }, Keys.Where(k => k.found).Select(k => k.getLetter()));
-        Player.Type(Word.Substring(0, 1));
+        Assert.Equal(new[] { Naked(Word).Substring(0, 1) }, Keys.Where(k => k.found).Select(k => k.getLetter()));
+        Player.Type(Naked(Word).Substring(0, 1));
         Assert.Equal(1, Field<int>("letterAct"));
     }
 
@@ -393,7 +393,7 @@ public class ArcadeTests : GameTest
     public void ShowPrintsTheKeysAsTheyLookDuringMemoryAndAfterVoleur()
     {
         StartArcade();
-        string typed = Word.Substring(0, 2) + WrongRow().Substring(0, 2) + WrongRow(2);
+        string typed = Naked(Word).Substring(0, 2) + WrongRow().Substring(0, 2) + WrongRow(2);
         Player.Type(typed.Substring(0, 4));
         Player.Wait(2);
         Player.Type(typed.Substring(4));
@@ -428,7 +428,7 @@ public class ArcadeTests : GameTest
         Game.Voleur();
         Assert.True(Active("blackPrefab"));
         string left = Field<string>("alltyped");
-        string stolen = new string((Word.Substring(0, 1) + row).Where(c => !left.Contains(c)).ToArray());
+        string stolen = new string((Naked(Word).Substring(0, 1) + row).Where(c => !left.Contains(c)).ToArray());
         Assert.Equal(3, stolen.Length);
         for (int i = 0; i < Game.GameGrid.transform.childCount; i++)
             Assert.DoesNotContain(Game.GameGrid.transform.GetChild(i).GetComponent<KeyScript>().getLetter(), stolen.Select(c => c.ToString()));

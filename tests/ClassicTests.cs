@@ -187,10 +187,10 @@ public class ClassicTests : GameTest
         for (int i = 0; i < word.Length; i++)
         {
             char mark = Marks(1)[i];
-            Assert.Equal(other[i] == word[i], mark == '=');
-            if (other[i] == word[i])
+            Assert.Equal(other[i] == Naked(word)[i], mark == '=');
+            if (other[i] == Naked(word)[i])
                 Assert.Equal(Placed, Key(other[i].ToString()).letterLabel.color);
-            else if (!word.Contains(other[i]))
+            else if (!Naked(word).Contains(other[i]))
                 Assert.Equal('.', mark);
         }
         NoErrors();
@@ -208,7 +208,7 @@ public class ClassicTests : GameTest
             Assert.Equal(band.Item1 == "btn_easy" ? 2 : 1, shown);
             if (band.Item1 == "btn_kid")
             {
-                foreach (char c in word)
+                foreach (char c in Naked(word))
                     Assert.True(Key(c.ToString()).found || Key(c.ToString()).almost);
                 Submit("zqzq");
                 Assert.Equal(1, Field<int>("lineAct"));
@@ -224,7 +224,7 @@ public class ClassicTests : GameTest
     {
         Play("btn_kid");
         string first = Word;
-        Submit(first.ToLower());
+        Submit(Naked(first));
         Assert.Equal(new List<int> { 100 }, Field<List<int>>("scoreWords"));
         Assert.Equal("New best score! / Words found : 1 / Score : 100 (+100)", Popup());
         Player.Wait(3.5f);
@@ -233,7 +233,7 @@ public class ClassicTests : GameTest
         Assert.Equal(new List<string> { first }, Field<List<string>>("wordsFound"));
 
         Submit("zqzq");
-        Submit(Word.ToLower());
+        Submit(Naked(Word));
         Assert.Equal(new List<int> { 100, 80 }, Field<List<int>>("scoreWords"));
         Assert.Equal("New best score! / Words found : 2 / Score : 180 (+80)", Popup());
         NoErrors();
@@ -266,7 +266,7 @@ public class ClassicTests : GameTest
         Play("btn_kid");
         PluginScript.Instance.GPGSLogin();
         PlayerPrefs.SetInt("ask4rate", 4);
-        Submit(Word.ToLower());
+        Submit(Naked(Word));
         Player.Wait(3.5f);
         for (int row = 0; row < 6; row++)
             Submit("zqzq");
@@ -347,7 +347,7 @@ public class ClassicTests : GameTest
     public void EndScreenTapSkipsNextStartsAGameAndBackTwiceGoesHome()
     {
         Play("btn_kid");
-        Submit(Word.ToLower());
+        Submit(Naked(Word));
         Player.Wait(3.5f);
         for (int row = 0; row < 6; row++)
             Submit("zqzq");
@@ -389,11 +389,11 @@ public class ClassicTests : GameTest
         Assert.Equal(1, Clones("prefabHelp"));
         Player.Tap("prefabHelp");
         string help = Row(0);
-        Assert.Equal(word[0], help[0]);
+        Assert.Equal(Naked(word)[0], help[0]);
         Assert.True(Loader.isInBloom(help));
         Assert.Equal(0, Clones("prefabHelp"));
         Player.Wait(1.1f);
-        Assert.True(Field<int>("lineAct") == 1 || help == word);
+        Assert.True(Field<int>("lineAct") == 1 || help == Naked(word));
         Player.Wait(32);
         Assert.Equal(0, Clones("prefabHelp"));
         NoErrors();
@@ -404,9 +404,9 @@ public class ClassicTests : GameTest
     {
         Play("btn_kid");
         string word = Word;
-        Player.Type(word.Substring(0, 3).ToLower());
+        Player.Type(Naked(word).Substring(0, 3));
         Assert.DoesNotContain("wiktionary", Printed(() => Player.Tap(Cell(0, 1).gameObject)));
-        Submit(word.Substring(3).ToLower());
+        Submit(Naked(word).Substring(3));
         string output = Printed(() => Player.Tap(Cell(0, 1).gameObject));
         Assert.Contains("would open https://en.m.wiktionary.org/wiki/" + word.ToLower(), output);
         NoErrors();
@@ -418,7 +418,7 @@ public class ClassicTests : GameTest
         Play("btn_kid");
         string word = Word;
         Submit("zqzq");
-        Submit(word.ToLower());
+        Submit(Naked(word));
         string output = Printed(() => Player.Execute("tap cell 2 1"));
         Assert.Contains("would open https://en.m.wiktionary.org/wiki/" + word.ToLower(), output);
     }

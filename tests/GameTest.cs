@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>Each test starts from a fresh scene, fresh prefs and signed out of game services.</summary>
@@ -32,6 +33,12 @@ public abstract class GameTest : IDisposable
     {
         GameObject go = Player.Find(name);
         return go != null && go.activeInHierarchy;
+    }
+
+    /// <summary>A word's base letters, as a player types it on the keys (ABBÉ gives ABBE).</summary>
+    protected static string Naked(string word)
+    {
+        return string.Concat(word.Select(c => Values.getNakedLetter(c.ToString())));
     }
 
     /// <summary>Runs an action and returns what it printed.</summary>

@@ -58,7 +58,7 @@ public class ServicesTests : GameTest
     static void PlayClassicGame()
     {
         StartGame("btn_classic");
-        Player.Type(Word());
+        Player.Type(Naked(Word()));
         Player.Wait(5);
         for (int row = 0; row < 6; row++)
         {
