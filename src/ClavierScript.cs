@@ -214,7 +214,7 @@ public class ClavierScript : MonoBehaviour {
 			// match.
 			if(transform.GetChild(i).GetComponent<KeyScript>().isBack || transform.GetChild(i).GetComponent<KeyScript>().getLetter() == "#")
 				continue;
-			if(word.Contains(transform.GetChild(i).GetComponent<KeyScript>().getLetter()))
+			if(word.Contains(transform.GetChild(i).GetComponent<KeyScript>().getLetter()) || Values.numberOfCharInString(transform.GetChild(i).GetComponent<KeyScript>().getLetter(), word) > 0)
 			{
 				if(transform.GetChild(i).GetComponent<KeyScript>().found)
 					allFound.Add(i);

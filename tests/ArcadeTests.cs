@@ -26,9 +26,9 @@ public class ArcadeTests : GameTest
 
     /// <summary>Home → arcade → difficulty. The tutorial checkbox is unticked first (that unlocks
     /// arcade); with tutorial it is ticked again, which turns the tutorials back on.</summary>
-    static void StartArcade(string difficulty = "btn_kid", bool tutorial = false)
+    static void StartArcade(string difficulty = "btn_kid", bool tutorial = false, string lang = "en_US.UTF-8")
     {
-        Start();
+        Start(lang);
         Player.Tap("btn_settings");
         Player.Wait(2);
         Player.Tap("tutoSettings");
@@ -368,12 +368,22 @@ public class ArcadeTests : GameTest
         Assert.All(Keys, k => Assert.Equal(180, k.letterLabel.transform.localRotation.z));
     }
 
-    [Fact]
-    public void MemoryShowsOnlyTheWordsLettersForTwoSecondsAndTakesNoInput()
+    /// <summary>A drawn word, and one whose accented first letter's base letter is not in it plain:
+    /// the keys of the base letters are lit, and the first letter's key stays placed.</summary>
+    [Theory]
+    [InlineData("en_US.UTF-8", null)]
+    [InlineData("fr_FR.UTF-8", "ÉTUDIANT")]
+    public void MemoryShowsOnlyTheWordsLettersForTwoSecondsAndTakesNoInput(string lang, string word)
     {
-        StartArcade("btn_normal");
+        StartArcade("btn_normal", lang: lang);
+        if (word != null)
+        {
+            typeof(GameCamera).GetField("wordAct", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Game, word);
+            typeof(GameCamera).GetMethod("newWord", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Game, null);
+            Player.Wait(Player.Frame);
+        }
         Game.Memory();
-        Assert.All(Keys, k => Assert.Equal(Word.Contains(k.getLetter()), k.found));
+        Assert.All(Keys, k => Assert.Equal(Naked(Word).Contains(k.getLetter()), k.found));
         Player.Type(Naked(Word).Substring(0, 1));
         Assert.Equal(0, Field<int>("letterAct"));
         Player.Wait(2.5f);
@@ -403,7 +413,7 @@ public class ArcadeTests : GameTest
         string[] during = KeysShown();
         for (int i = 0; i < before.Length; i++)
         {
-            if (Word.Contains(before[i].Substring(0, 1)))
+            if (Naked(Word).Contains(before[i].Substring(0, 1)))
                 Assert.StartsWith(before[i].Substring(0, 1) + "=", during[i]);
             else
                 Assert.Equal(before[i], during[i]);
