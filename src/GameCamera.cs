@@ -640,12 +640,12 @@ public class GameCamera : MonoBehaviour
     }
 
     /// <summary>
-    /// Above 6 s the label is plain. From 6 s down to 2 s it pulses slowly. At 3 s and below it
+    /// Above 6 s the label is plain. From 6 s down to 3 s it pulses slowly. At 3 s and below it
     /// pulses fast and flashes red. The flags start each pulse loop only once.
     /// </summary>
     private void updateTimerAffichage()
     {
-        if (timer <= 6f && timer > 2f && tweenningLabel5 == false)
+        if (timer <= 6f && timer > 3f && tweenningLabel5 == false)
         {
             tweenningLabel5 = true;
             tweenLabel5();
@@ -1399,6 +1399,9 @@ public class GameCamera : MonoBehaviour
     public void LettreMagique(bool fromBubble)
     {
         if (Values.showTutoArcade == true && waitforlettremagiqueclick == false) { return; }
+        // removeLetter does nothing while Vision shows or the row is locked or waits to be checked,
+        // so the letters typed on the last row could not be cleared below.
+        if (lineAct == nbLines - 1 && letterAct > 0 && (onVision == true || blocked == true || shouldBuildWordFromLine == true)) { return; }
         if (Values.nbLettreMagique >= 1 || fromBubble == true)
         {
             int lblCompare = 0;
@@ -1496,6 +1499,9 @@ public class GameCamera : MonoBehaviour
     public void Finnish(bool fromBubble)
     {
         if (Values.showTutoArcade == true && waitforfinnish == false) { return; }
+        // removeLetter does nothing while Vision shows or the row is locked or waits to be checked,
+        // so the typed letters could not be cleared below.
+        if (letterAct > 0 && (onVision == true || blocked == true || shouldBuildWordFromLine == true)) { return; }
         if (Values.nbFinnish >= 1 || fromBubble == true)
         {
             bonusUsed++;
@@ -1714,9 +1720,11 @@ public class GameCamera : MonoBehaviour
         }
         lineAct++;
         letterAct = 0;
-        // Burning the last row fails the word, the same as a wrong last guess.
+        // Burning the last row fails the word, the same as a wrong last guess: the grid is locked
+        // until wordFailed ends.
         if (lineAct >= nbLines)
         {
+            blocked = true;
             StartCoroutine(wordFailed());
         }
         else
@@ -2394,6 +2402,9 @@ public class GameCamera : MonoBehaviour
     /// </summary>
     private void helpButtonClicked()
     {
+        // removeLetter does nothing while Vision shows or the row is locked or waits to be checked,
+        // so the typed letters could not be cleared below.
+        if (letterAct > 0 && (onVision == true || blocked == true || shouldBuildWordFromLine == true)) { return; }
         helpButtonActivated = true;
         helpUseOnWord = true;
         String[] allw = Loader.getNwords(100, Values.DifficultySelected);

@@ -49,8 +49,10 @@ public class GoodJob : MonoBehaviour
                 stopped=true;
                 labelscore.gameObject.SetActive(true);
                 labelscore.GetComponent<TweenScale>().enabled = false;
+                labelscore.transform.localScale = new Vector3(64,64,1);
                 labeldifficulty.gameObject.SetActive(true);
                 labeldifficulty.GetComponent<TweenScale>().enabled = false;
+                labeldifficulty.transform.localScale = new Vector3(64,64,1);
                 labelTotal.gameObject.SetActiveRecursively(true);
                 labelTotal.GetComponent<TweenScale>().enabled = false;
                 // Clears the finish callback so the interrupted total tween cannot start the coin
@@ -455,6 +457,8 @@ public class GoodJob : MonoBehaviour
         // The half-second pause separates the last label pulse from the coin countdown that Update
         // runs.
         yield return new WaitForSeconds(.5f);
+        // A skip during the pause has already shown the final coins.
+        if (stopped) yield break;
         shouldAnimeCoins = true;
         SoundManager.Instance.playSound(SoundType.coinsIncrement,0);
     }

@@ -508,11 +508,11 @@ public class HomeCamera : MonoBehaviour
 		// pending.
 		if (Values.showTuto || Values.showTutoArcade)
 		{
-			tutoSettings.GetComponent<UICheckbox>().startsChecked = true;
+			tutoSettings.GetComponent<UICheckbox>().isChecked = true;
 		}
 		else
 		{
-			tutoSettings.GetComponent<UICheckbox>().startsChecked = false;
+			tutoSettings.GetComponent<UICheckbox>().isChecked = false;
 		}
 	}
 
@@ -886,7 +886,7 @@ public class HomeCamera : MonoBehaviour
 		if (PanelCurrent == enumAllPanels.leaderAchiev) {
 			// Only the leaderboard tween carries the callback; the other two move without one.
 			Values.startTweenPosition(btn_leaderboard.gameObject, btn_leaderboard.transform.localPosition, new Vector3(550, btn_leaderboard.transform.localPosition.y, btn_leaderboard.transform.localPosition.z), 1f, UITweener.Method.BounceIn, Camera.main.gameObject, "switchDisplayThread");
-			Values.startTweenPosition(btn_achievements.gameObject, btn_achievements.transform.localPosition, new Vector3(-550, gameObject.transform.localPosition.y, gameObject.transform.localPosition.z), 1f, UITweener.Method.BounceIn);
+			Values.startTweenPosition(btn_achievements.gameObject, btn_achievements.transform.localPosition, new Vector3(-550, btn_achievements.transform.localPosition.y, btn_achievements.transform.localPosition.z), 1f, UITweener.Method.BounceIn);
 			Values.startTweenPosition(btn_logout.gameObject, btn_logout.transform.localPosition, new Vector3(-550, btn_logout.transform.localPosition.y, btn_logout.transform.localPosition.z), 1f, UITweener.Method.BounceIn);
 
 		}if (withLogo == true)

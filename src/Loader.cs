@@ -214,7 +214,7 @@ public class Loader : MonoBehaviour
                 currentWord += tabWord[j];
             }
             // Replaces one specific Greek letter sequence after joining the letters into one word.
-            words[i] = currentWord.Replace("Ί̈ ", "ί̈");
+            words[i] = currentWord.Replace("Ί̈", "ί̈");
         }
         return words;
     }
@@ -332,9 +332,8 @@ public class Loader : MonoBehaviour
 
     public static void Save(string filename, Dict obj)
     {
-        // OpenOrCreate does not truncate, so a shorter export leaves old trailing bytes in the
-        // file.
-        Stream f = new FileStream(filename, FileMode.OpenOrCreate);
+        // Create truncates an existing file, so a shorter export leaves no old bytes behind.
+        Stream f = new FileStream(filename, FileMode.Create);
         obj.Export(f);
         f.Close();
     }

@@ -205,12 +205,15 @@ public class SoundManager : MonoBehaviour {
 			listAudio[0].Play();
 			fadePlay=false;
 			fadeStop=false;
+			fadePause=false;
 		}
 		else
 		{
 			timeCur=0;
 			timeFade=fade;
 			fadePlay=true;
+			fadeStop=false;
+			fadePause=false;
 			listAudio[0].volume=0;
 			listAudio[0].clip = listSound[(int)clip];
 			listAudio[0].Play();
@@ -224,6 +227,9 @@ public class SoundManager : MonoBehaviour {
 	/// </summary>
 	public void playFade2Music(SoundType clip, float fade = 0)
 	{
+		if (!Values.musicEnabled || noSound)
+			return;
+
 		timeCur=0;
 		timeFade=fade;
 		fade2Music=true;
@@ -236,8 +242,9 @@ public class SoundManager : MonoBehaviour {
 	{
 		if (fade>0)
 		{
-			// timeCur is not reset here, so a stop fade starts from wherever the last fade's timer
-			// was.
+			// The stop fade starts its own timing and ends a fade-in still running.
+			timeCur=0;
+			fadePlay=false;
 			fadeStop=true;
 			timeFade=fade;
 		}
@@ -278,12 +285,14 @@ public class SoundManager : MonoBehaviour {
 			{
 				listAudio[0].volume=1;
 				listAudio[0].Play();
+				fadePause=false;
 			}
 			else
 			{
 				timeCur=0;
 				timeFade=fade;
 				fadePlay=true;
+				fadePause=false;
 				listAudio[0].volume=0;
 				listAudio[0].Play();
 			}

@@ -257,6 +257,10 @@ public class TextManager_NotCollection : MonoBehaviour
 			}
 			
 		}
+		// The last entry has no line after it when the file ends on its msgstr.
+		if( id != null && val != null){
+			textTable.Add( id, val );
+		}
 		
 		reader.Close();
 		

@@ -130,7 +130,7 @@ public class UISpriteAnimation2 : MonoBehaviour
 		if (sprite == null) sprite = GetComponent<UISprite>();
 
 		// rate is set from mFPS when an animation plays and when framesPerSecond is assigned.
-		if (Application.isPlaying && animCurrent>=0 && listAnim[animCurrent].listFrameSprite.Count > 0 && isPlay && mFPS > 0f)
+		if (Application.isPlaying && isPlay && animCurrent>=0 && listAnim[animCurrent].listFrameSprite.Count > 0 && mFPS > 0f)
 		{
 			time += Time.deltaTime;
 

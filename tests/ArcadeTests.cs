@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -227,6 +228,8 @@ public class ArcadeTests : GameTest
     {
         StartArcade();
         Values.nbVision = 1;
+        Values.nbFinnish = 1;
+        Player.Type(Naked(Word).Substring(0, 1));
         OpenStone();
         Player.Tap("btn_Vision");
         PopupMessage vision = Game.PanelGame.GetComponentsInChildren<PopupMessage>().Single();
@@ -234,12 +237,15 @@ public class ArcadeTests : GameTest
         Assert.Equal(6, words.Length);
         Assert.Contains(Word, words);
         Assert.All(words, w => Assert.True(w.Length == Word.Length && w[0] == Word[0]));
-        Player.Type(Naked(Word).Substring(0, 2));
-        Assert.Equal(0, Field<int>("letterAct"));
+        Player.Type(Naked(Word).Substring(1, 2));
+        Assert.Equal(1, Field<int>("letterAct"));
+        // Finnish would first clear the typed letter, which Vision blocks: it is refused.
+        Assert.True(Task.Run(() => Player.Tap("btn_Finnish")).Wait(10000));
+        Assert.Equal(1, Values.nbFinnish);
         Player.Wait(5);
         Assert.Empty(Game.PanelGame.GetComponentsInChildren<PopupMessage>());
-        Player.Type(Naked(Word).Substring(0, 2));
-        Assert.Equal(2, Field<int>("letterAct"));
+        Player.Type(Naked(Word).Substring(1, 2));
+        Assert.Equal(3, Field<int>("letterAct"));
     }
 
     [Fact]
@@ -346,7 +352,10 @@ public class ArcadeTests : GameTest
         Player.Wait(14);
         Assert.True(Game.labelTimer.GetComponent<TweenScale>().enabled);
         Assert.Equal(1, Field<int>("lineAct"));
-        Player.Wait(6);
+        // Below 3 s the fast pulse goes on; the slow one does not start again over it.
+        Player.Wait(4);
+        Assert.Equal(0.25f, Game.labelTimer.GetComponent<TweenScale>().duration);
+        Player.Wait(2);
         Assert.Equal(2, Field<int>("lineAct"));
         Assert.True(Game.GameGrid.transform.GetChild(4 * Word.Length).GetComponent<KeyScript>().removed);
     }
@@ -361,6 +370,9 @@ public class ArcadeTests : GameTest
         Assert.Equal(Word.Substring(0, 1), Cell(0).getLetter());
         for (int i = 1; i < 6; i++)
             Game.complication(false);
+        // The grid is locked while the failed word shows: typing goes nowhere.
+        Player.Type(WrongRow());
+        Assert.Empty(EngineHost.errors);
         Player.Wait(4);
         Assert.Equal(2, Field<int>("lifePoints"));
         Assert.Equal(0, Field<int>("lineAct"));

@@ -125,6 +125,13 @@ public class ComponentTests : GameTest
         Assert.InRange(music.volume, 0.4f, 0.6f);
         Player.Wait(1.2f);
         Assert.Equal(1, music.volume);
+        // Music started again during a stop fade is not stopped by it.
+        sound.stopMusic(2);
+        Player.Wait(0.5f);
+        sound.playMusic(SoundType.backgroundMusic, 2);
+        Player.Wait(2.2f);
+        Assert.True(music.isPlaying);
+        Assert.Equal(1, music.volume);
 
         sound.pauseMusic();
         Assert.False(music.isPlaying);
@@ -214,6 +221,7 @@ public class ComponentTests : GameTest
         sound.resumeMusic();
         sound.playSound(SoundType.wordFound);
         sound.playSecondSound(SoundType.goodJob);
+        sound.playFade2Music(SoundType.startGame, 1);
         Assert.Null(sound.play3DSound(SoundType.popBubble));
         Assert.False(sound.listAudio[0].isPlaying);
         Assert.False(sound.listAudio[1].isPlaying);

@@ -80,6 +80,7 @@ public class RulesTests : GameTest
         // A line ending in an escaped quote does not end the text; the backslashes stay.
         Assert.Equal("He said \\\"hi\\\" and left", TextManager_NotCollection.GetText("quoted"));
         Assert.Equal("empty", TextManager_NotCollection.GetText("empty"));
+        // The last entry ends the file, with no blank line after it.
         Assert.Equal("top\nbottom", TextManager_NotCollection.GetText("lines\nkey"));
         Assert.False(TextManager_NotCollection.LoadLanguage("string-none"));
     }
