@@ -1,5 +1,5 @@
-// The host's part: builds in code the object graph that the game's lost scene held
-// (shared/SCENE.md), under an inactive root, then activates it as a scene load does.
+// The host's part: builds in code the object graph of the game's scene, under an inactive root,
+// then activates it as a scene load does.
 using System;
 using System.Collections.Generic;
 using UnityEngine;

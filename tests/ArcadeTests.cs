@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 7: the arcade game played through the scene (lives, bonus stone, bonuses, the
+/// <summary>The arcade game played through the scene (lives, bonus stone, bonuses, the
 /// random bubble and its penalties, the arcade tutorial).</summary>
 public class ArcadeTests : GameTest
 {

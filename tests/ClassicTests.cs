@@ -1,4 +1,4 @@
-// Classic game (issue 6): one test per job, played through the scene, then the rules they rest on
+// Classic game, played through the scene, then the rules it rests on
 // (the row check, the score popup, scoring and coins).
 using System;
 using System.Collections.Generic;

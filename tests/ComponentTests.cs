@@ -4,7 +4,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 9: the components the scenes carry (translation, layout by language, sound,
+/// <summary>The components the scenes carry (translation, layout by language, sound,
 /// pool, sprite animation, the floating bubble, small helpers).</summary>
 public class ComponentTests : GameTest
 {

@@ -4,7 +4,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 5: the home, settings and shop menus played from the player.</summary>
+/// <summary>The home, settings and shop menus played from the player.</summary>
 public class MenuTests : GameTest
 {
     static readonly string[] BuyButtons = { "LettreMagiqueShop", "ApparitionShop", "FinnishShop", "VanishShop", "VisionShop" };

@@ -5,7 +5,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules the word jobs rest on: Dict, Filter, the text file parser, Values.</summary>
+/// <summary>The rules the word game rests on: Dict, Filter, the text file parser, Values.</summary>
 public class RulesTests : GameTest
 {
     static string Word(List<string> lastFirst)

@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 using GS = AndroidPlugin.GameServices;
 
-/// <summary>Issue 8: sign-in, scores and achievements, incremental achievements, cloud save, coin
+/// <summary>Sign-in, scores and achievements, incremental achievements, cloud save, coin
 /// packs, notifications, app of the day, application pause.</summary>
 public class ServicesTests : GameTest
 {

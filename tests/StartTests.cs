@@ -4,7 +4,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 4: the player builds the scene, starts the game and takes taps.</summary>
+/// <summary>The player builds the scene, starts the game and takes taps.</summary>
 public class StartTests : GameTest
 {
     [Fact]
