@@ -87,8 +87,7 @@ public class ClavierScript : MonoBehaviour {
 				{
 					key = NGUITools.AddChild(gameObject, keyPrefab);
 					key.transform.localScale = new Vector3(width, height, 1);
-					string magic = "Ø";
-					key.GetComponent<KeyScript>().setKeyboardLetter(magic, r);
+					key.GetComponent<KeyScript>().setKeyboardLetter("Ø", r);
 				}
 				else
 				{

@@ -10,33 +10,33 @@ public class HelpPositioner : MonoBehaviour
 		{
 			// frY and enY must each hold at least 12 entries in this order: life, multi, bonus1 to
 			// bonus5, malus1 to malus5. A shorter array throws.
-			this.life.transform.localPosition = new Vector3(0f, (float)this.frY[0], 0f);
-			this.multi.transform.localPosition = new Vector3(0f, (float)this.frY[1], 0f);
-			this.bonus1.transform.localPosition = new Vector3(0f, (float)this.frY[2], 0f);
-			this.bonus2.transform.localPosition = new Vector3(0f, (float)this.frY[3], 0f);
-			this.bonus3.transform.localPosition = new Vector3(0f, (float)this.frY[4], 0f);
-			this.bonus4.transform.localPosition = new Vector3(0f, (float)this.frY[5], 0f);
-			this.bonus5.transform.localPosition = new Vector3(0f, (float)this.frY[6], 0f);
-			this.malus1.transform.localPosition = new Vector3(0f, (float)this.frY[7], 0f);
-			this.malus2.transform.localPosition = new Vector3(0f, (float)this.frY[8], 0f);
-			this.malus3.transform.localPosition = new Vector3(0f, (float)this.frY[9], 0f);
-			this.malus4.transform.localPosition = new Vector3(0f, (float)this.frY[10], 0f);
-			this.malus5.transform.localPosition = new Vector3(0f, (float)this.frY[11], 0f);
+			this.life.transform.localPosition = new Vector3(0f, this.frY[0], 0f);
+			this.multi.transform.localPosition = new Vector3(0f, this.frY[1], 0f);
+			this.bonus1.transform.localPosition = new Vector3(0f, this.frY[2], 0f);
+			this.bonus2.transform.localPosition = new Vector3(0f, this.frY[3], 0f);
+			this.bonus3.transform.localPosition = new Vector3(0f, this.frY[4], 0f);
+			this.bonus4.transform.localPosition = new Vector3(0f, this.frY[5], 0f);
+			this.bonus5.transform.localPosition = new Vector3(0f, this.frY[6], 0f);
+			this.malus1.transform.localPosition = new Vector3(0f, this.frY[7], 0f);
+			this.malus2.transform.localPosition = new Vector3(0f, this.frY[8], 0f);
+			this.malus3.transform.localPosition = new Vector3(0f, this.frY[9], 0f);
+			this.malus4.transform.localPosition = new Vector3(0f, this.frY[10], 0f);
+			this.malus5.transform.localPosition = new Vector3(0f, this.frY[11], 0f);
 		}
 		else if (TextManager_NotCollection.GetLang() == "en")
 		{
-			this.life.transform.localPosition = new Vector3(0f, (float)this.enY[0], 0f);
-			this.multi.transform.localPosition = new Vector3(0f, (float)this.enY[1], 0f);
-			this.bonus1.transform.localPosition = new Vector3(0f, (float)this.enY[2], 0f);
-			this.bonus2.transform.localPosition = new Vector3(0f, (float)this.enY[3], 0f);
-			this.bonus3.transform.localPosition = new Vector3(0f, (float)this.enY[4], 0f);
-			this.bonus4.transform.localPosition = new Vector3(0f, (float)this.enY[5], 0f);
-			this.bonus5.transform.localPosition = new Vector3(0f, (float)this.enY[6], 0f);
-			this.malus1.transform.localPosition = new Vector3(0f, (float)this.enY[7], 0f);
-			this.malus2.transform.localPosition = new Vector3(0f, (float)this.enY[8], 0f);
-			this.malus3.transform.localPosition = new Vector3(0f, (float)this.enY[9], 0f);
-			this.malus4.transform.localPosition = new Vector3(0f, (float)this.enY[10], 0f);
-			this.malus5.transform.localPosition = new Vector3(0f, (float)this.enY[11], 0f);
+			this.life.transform.localPosition = new Vector3(0f, this.enY[0], 0f);
+			this.multi.transform.localPosition = new Vector3(0f, this.enY[1], 0f);
+			this.bonus1.transform.localPosition = new Vector3(0f, this.enY[2], 0f);
+			this.bonus2.transform.localPosition = new Vector3(0f, this.enY[3], 0f);
+			this.bonus3.transform.localPosition = new Vector3(0f, this.enY[4], 0f);
+			this.bonus4.transform.localPosition = new Vector3(0f, this.enY[5], 0f);
+			this.bonus5.transform.localPosition = new Vector3(0f, this.enY[6], 0f);
+			this.malus1.transform.localPosition = new Vector3(0f, this.enY[7], 0f);
+			this.malus2.transform.localPosition = new Vector3(0f, this.enY[8], 0f);
+			this.malus3.transform.localPosition = new Vector3(0f, this.enY[9], 0f);
+			this.malus4.transform.localPosition = new Vector3(0f, this.enY[10], 0f);
+			this.malus5.transform.localPosition = new Vector3(0f, this.enY[11], 0f);
 		}
 	}
 

@@ -31,7 +31,7 @@ public class IOSLocalNotif : MonoBehaviour
 			int day = days[i];
 			string message = bodys[i % bodys.Length];
 			string icon = "Notif/" + day + "j";
-			AndroidPlugin.Alerts.add(AndroidPlugin.Alerts.currentTimeMillis() + (long)day * 82800000L, title, message, icon);
+			AndroidPlugin.Alerts.add(AndroidPlugin.Alerts.currentTimeMillis() + day * 82800000L, title, message, icon);
 		}
 		
 		#endif

@@ -256,8 +256,7 @@ public class Loader : MonoBehaviour
                             s2 += encoding.GetBytes(wz[j]).Length + " ";
 
                             string patternToMatch = @"^(\p{L})";
-                            string Source = wz[j];
-                            MatchCollection mc = Regex.Matches(Source, patternToMatch);
+                            MatchCollection mc = Regex.Matches(wz[j], patternToMatch);
 
                             s += "{";
                             foreach (Match m in mc)

@@ -54,8 +54,7 @@ public class ManagerVars : MonoBehaviour {
 		switch (tabs[0])
 		{
 			case "allDatas" :
-				string Cloudcoins = tabs[1];
-				computeCloudDatas(Cloudcoins);
+				computeCloudDatas(tabs[1]);
 				break;
 		}
 	}

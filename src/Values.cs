@@ -938,7 +938,7 @@ public static class Values
     /// </summary>
     public static void startTweenAlpha(GameObject _target, float _from, float _to, float _duration, UITweener.Method _method, GameObject _receiver, string _callWhenFinished)
     {
-        TweenAlpha tmpAlpha = _target.GetComponent<TweenAlpha>() as TweenAlpha;
+        TweenAlpha tmpAlpha = _target.GetComponent<TweenAlpha>();
         tmpAlpha.from = _from;
         tmpAlpha.to = _to;
         tmpAlpha.duration = _duration;
@@ -959,7 +959,7 @@ public static class Values
     /// </summary>
     public static void startTweenScale(GameObject _target, Vector3 _from, Vector3 _to, float _duration, UITweener.Method _method, GameObject _receiver, string _callWhenFinished)
     {
-        TweenScale tmpScale = _target.GetComponent<TweenScale>() as TweenScale;
+        TweenScale tmpScale = _target.GetComponent<TweenScale>();
         tmpScale.from = _from;
         tmpScale.to = _to;
         tmpScale.duration = _duration;
