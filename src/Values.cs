@@ -438,7 +438,7 @@ public static class Values
         }
         // Every language forces its own keyboard here, so any keyboard picked earlier is replaced
         // by the language's default.
-        if ((int)langueSelected == 0)
+        if (langueSelected == allLangues.Francais)
         {
             Loader.words_lang = "fr";
             KeyboardSelected = allKeyboards.Azerty;
