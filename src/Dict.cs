@@ -80,11 +80,11 @@ public class Dict
 
 	public Dict GoDown(string c)
 	{
-		for (int i = this.heads.Length, j = 0; j < i; j++)
+		for (int i = 0; i < this.heads.Length; i++)
 		{
-			if (this.heads[j] == c)
+			if (this.heads[i] == c)
 			{
-				return this.tails[j];
+				return this.tails[i];
 			}
 		}
 		return null;
@@ -139,10 +139,10 @@ public class Dict
 		int newLength = length + 1;
 		string[] newHeads = new string[newLength];
 		Dict[] newTails = new Dict[newLength];
-		for (index = 0; index < length; index++)
+		for (int i = 0; i < length; i++)
 		{
-			newHeads[index] = this.heads[index];
-			newTails[index] = this.tails[index];
+			newHeads[i] = this.heads[i];
+			newTails[i] = this.tails[i];
 		}
 		newHeads[length] = c;
 		newTails[length] = null;

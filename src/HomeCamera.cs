@@ -640,11 +640,11 @@ public class HomeCamera : MonoBehaviour
 	/// </summary>
 	public void changeMusicState()
 	{
-		bool tempB = false;
+		bool musicOn = false;
 		if (homming)
 		{
-			tempB = musicSettings.GetComponent<UICheckbox>().isChecked;
-			if (tempB == true)
+			musicOn = musicSettings.GetComponent<UICheckbox>().isChecked;
+			if (musicOn == true)
 			{
 				PluginScript.Instance.track("Settings/MusicOn");
 			}
@@ -655,8 +655,8 @@ public class HomeCamera : MonoBehaviour
 		}
 		else
 		{
-			tempB = musicPause.GetComponent<UICheckbox>().isChecked;
-			if (tempB == true)
+			musicOn = musicPause.GetComponent<UICheckbox>().isChecked;
+			if (musicOn == true)
 			{
 				PluginScript.Instance.track("Pause/MusicOn");
 			}
@@ -667,7 +667,7 @@ public class HomeCamera : MonoBehaviour
 		}
 
 		
-		if (tempB)
+		if (musicOn)
 		{
 			Values.musicEnabled = true;
 			SoundManager.Instance.playMusic(SoundType.backgroundMusic, 0);
@@ -683,11 +683,11 @@ public class HomeCamera : MonoBehaviour
 
 	public void changeSoundState()
 	{
-		bool tempB = false;
+		bool soundOn = false;
 		if (homming)
 		{
-			tempB = soundSettings.GetComponent<UICheckbox>().isChecked;
-			if (tempB == true)
+			soundOn = soundSettings.GetComponent<UICheckbox>().isChecked;
+			if (soundOn == true)
 			{
 				PluginScript.Instance.track("Settings/SoundOn");
 			}
@@ -698,8 +698,8 @@ public class HomeCamera : MonoBehaviour
 		}
 		else
 		{
-			tempB = soundPause.GetComponent<UICheckbox>().isChecked;
-			if (tempB == true)
+			soundOn = soundPause.GetComponent<UICheckbox>().isChecked;
+			if (soundOn == true)
 			{
 				PluginScript.Instance.track("Pause/SoundOn");
 			}
@@ -710,7 +710,7 @@ public class HomeCamera : MonoBehaviour
 		}
 		
 		
-		if (tempB)
+		if (soundOn)
 		{
 			Values.soundEnabled = true;
 		}

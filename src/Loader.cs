@@ -159,10 +159,10 @@ public class Loader : MonoBehaviour
         List<string> rv = null;
 
         string[] chosen = null;
-        int multiplier = 0;
+        int attempts = 0;
         do
         {
-            if (chosen != null && multiplier > 20)
+            if (chosen != null && attempts > 20)
             {
                 break; // Give up!
             }
@@ -197,7 +197,7 @@ public class Loader : MonoBehaviour
             // Dict returns letters in reverse order, so they are flipped back before use.
             rv.Reverse();
             chosen = rv.ToArray();
-            multiplier++;
+            attempts++;
         } while (!CanUse(chosen));
         return chosen;
     }
@@ -221,14 +221,14 @@ public class Loader : MonoBehaviour
     public static void allWords()
     {
         Init();
-        string s = string.Empty;
-        string s2 = string.Empty;
-        string ouch = string.Empty;
+        string unknownLetters = string.Empty;
+        string byteLengths = string.Empty;
+        string keyboardLetters = string.Empty;
 
         string[] kb = Values.getKeyboard();
         for (int i = 0; i < kb.Length; ++i)
         {
-            ouch += kb[i];
+            keyboardLetters += kb[i];
         }
 
         UTF8Encoding encoding = new UTF8Encoding();
@@ -239,31 +239,31 @@ public class Loader : MonoBehaviour
             lz.Reverse();
             string[] wz = lz.ToArray();
 
-            string safUsi = string.Empty;
+            string joinedWord = string.Empty;
             for (int j = 0; j < wz.Length; j++)
             {
-                safUsi += wz[j];
+                joinedWord += wz[j];
                 // Decomposes each letter so the first Unicode letter can be taken apart from its
                 // combining marks.
                 wz[j] = wz[j].Normalize(NormalizationForm.FormD);
-                if (!ouch.Contains(wz[j]))
+                if (!keyboardLetters.Contains(wz[j]))
                 {
-                    if (!s.Contains(wz[j]))
+                    if (!unknownLetters.Contains(wz[j]))
                     {
                         if (encoding.GetBytes(wz[j]).Length != 4)
                         {
-                            s += wz[j] + "=";
-                            s2 += encoding.GetBytes(wz[j]).Length + " ";
+                            unknownLetters += wz[j] + "=";
+                            byteLengths += encoding.GetBytes(wz[j]).Length + " ";
 
                             string patternToMatch = @"^(\p{L})";
                             MatchCollection mc = Regex.Matches(wz[j], patternToMatch);
 
-                            s += "{";
+                            unknownLetters += "{";
                             foreach (Match m in mc)
                             {
-                                s += m.Value + " ";
+                                unknownLetters += m.Value + " ";
                             }
-                            s += "} ";
+                            unknownLetters += "} ";
                         }
                     }
                 }
@@ -329,10 +329,10 @@ public class Loader : MonoBehaviour
         f.Close();
     }
 
-    public static void Save(string filename, Dict obj)
+    public static void Save(string path, Dict obj)
     {
         // Create truncates an existing file, so a shorter export leaves no old bytes behind.
-        Stream f = new FileStream(filename, FileMode.Create);
+        Stream f = new FileStream(path, FileMode.Create);
         obj.Export(f);
         f.Close();
     }
@@ -343,9 +343,9 @@ public class Loader : MonoBehaviour
     static int capacity = 304000;
     public static Filter<string> bloomFromFile()
     {
-        Filter<string> bloomFilter = new Filter<string>(capacity);
-        bloomFilter.LoadFromBitArray();
-        return bloomFilter;
+        Filter<string> filter = new Filter<string>(capacity);
+        filter.LoadFromBitArray();
+        return filter;
     }
     public static void loadFromFile()
     {
@@ -360,7 +360,7 @@ public class Loader : MonoBehaviour
         {
             bloomFilter.Add(item);
         }
-        texstAllword();
+        testAllWords();
     }
 
     public static bool isInBloom(string word)
@@ -372,11 +372,11 @@ public class Loader : MonoBehaviour
     /// <summary>
     /// Counts up to 11 dictionary words missing from the filter; the count is not used afterwards.
     /// </summary>
-    public static void texstAllword()
+    public static void testAllWords()
     {
         int count = 0;
-        var listaa = getAllWords();
-        foreach (var item in listaa)
+        var dictionaryWords = getAllWords();
+        foreach (var item in dictionaryWords)
         {
             if (!bloomFilter.Contains(item))
             {
