@@ -588,14 +588,14 @@ public class GameCamera : MonoBehaviour
                         {
                             allPopTimers = new List<int>();
                         }
-                        // yolo averages the pop times so far and is not read afterwards.
+                        // averagePopTime is the mean of the pop times so far and is not read afterwards.
                         allPopTimers.Add((int)bubbleTimer);
-                        int yolo = 0;
+                        int averagePopTime = 0;
                         for (int i = 0; i < allPopTimers.Count; ++i)
                         {
-                            yolo += allPopTimers[i];
+                            averagePopTime += allPopTimers[i];
                         }
-                        yolo /= allPopTimers.Count;
+                        averagePopTime /= allPopTimers.Count;
                         bubbleTimer = 0;
                         // If the bonus stone is open, it is slid away first and the bubble arrives
                         // after its 1.5 s tween.
@@ -727,7 +727,7 @@ public class GameCamera : MonoBehaviour
     /// </summary>
     private string floatToTime(float _timer)
     {
-        int min = (int)((int)_timer / 60);
+        int min = (int)_timer / 60;
         int sec = (int)(_timer - (min * 60));
         string _sec = sec.ToString();
         if (sec < 10)
@@ -777,11 +777,11 @@ public class GameCamera : MonoBehaviour
     {
         if (waitforvision == true || waitforvanishclick == true || waitforlettremagiqueclick == true || waitforfinnish == true || waitforapparition == true) { return; }
         // In the tutorials, only the scripted letter for this step and position is accepted.
-        if (Values.showTuto == true && Values.GameModeSelected == Values.enumGameMode.Classic && _letter.Equals(Values.getNakedLetter(Values.getTutoWordStep(tutoStep)[letterAct] + String.Empty).ToString()) == false)
+        if (Values.showTuto == true && Values.GameModeSelected == Values.enumGameMode.Classic && _letter.Equals(Values.getNakedLetter(Values.getTutoWordStep(tutoStep)[letterAct] + String.Empty)) == false)
         {
             return;
         }
-        else if (Values.showTutoArcade == true && Values.GameModeSelected == Values.enumGameMode.Arcade && _letter.Equals(Values.getNakedLetter(Values.getTutoArcadeWordStep(tutoArcadeStep, tutoStep)[letterAct] + String.Empty).ToString()) == false)
+        else if (Values.showTutoArcade == true && Values.GameModeSelected == Values.enumGameMode.Arcade && _letter.Equals(Values.getNakedLetter(Values.getTutoArcadeWordStep(tutoArcadeStep, tutoStep)[letterAct] + String.Empty)) == false)
         {
             return;
         }
@@ -971,13 +971,13 @@ public class GameCamera : MonoBehaviour
         // First cell of the current row in grid storage. Example: 6 rows, 5 letters, lineAct 1
         // gives (6-1-1)*5 = 20.
         int index = (nbLines - 1 - lineAct) * wordAct.Length;
-        String none = String.Empty;
+        String typedWord = String.Empty;
         bool[] foundlocal = new bool[wordAct.Length];
         for (int i = 0; i < wordAct.Length; ++i)
         {
-            none += GameGrid.transform.GetChild(index + i).GetComponent<KeyScript>().letterLabel.text;
+            typedWord += GameGrid.transform.GetChild(index + i).GetComponent<KeyScript>().letterLabel.text;
         }
-        if (Values.DifficultySelected == Values.enumDifficulty.Kid || Values.DifficultySelected == Values.enumDifficulty.Easy || Loader.isInBloom(none) == true || none == wordAct)
+        if (Values.DifficultySelected == Values.enumDifficulty.Kid || Values.DifficultySelected == Values.enumDifficulty.Easy || Loader.isInBloom(typedWord) == true || typedWord == wordAct)
         {
             // Pass 1 marks exact placements and records them in already_ok. Pass 2 then marks
             // misplaced letters only while the word still has more copies of that letter than
@@ -1006,13 +1006,13 @@ public class GameCamera : MonoBehaviour
                 index++;
             }
             index = (nbLines - 1 - lineAct) * wordAct.Length;
-            bool tmp = false;
+            bool markedAlmost = false;
             for (int i = 0; i < wordAct.Length; ++i)
             {
                 act = GameGrid.transform.GetChild(index).GetComponent<KeyScript>().letterLabel.text;
-                // tmp stops the search at the first match, so each typed cell is marked misplaced
-                // at most once.
-                for (int j = 0; j < wordAct.Length && tmp == false; ++j)
+                // markedAlmost stops the search at the first match, so each typed cell is marked
+                // misplaced at most once.
+                for (int j = 0; j < wordAct.Length && markedAlmost == false; ++j)
                 {
                     if (foundlocal[i] == false)
                     {
@@ -1021,7 +1021,7 @@ public class GameCamera : MonoBehaviour
                             GameGrid.transform.GetChild(index).GetComponent<KeyScript>().setAlmost();
                             KeyboardGrid.GetComponent<ClavierScript>().almostFound(act);
                             already_ok += act;
-                            tmp = true;
+                            markedAlmost = true;
                             if (Values.numberOfCharInString(act, wordAct) > 1)
                             {
                                 KeyboardGrid.GetComponent<ClavierScript>().setDouble(act, Values.numberOfCharInString(act, wordAct));
@@ -1029,7 +1029,7 @@ public class GameCamera : MonoBehaviour
                         }
                     }
                 }
-                tmp = false;
+                markedAlmost = false;
                 index++;
             }
             // On a full match the row is locked and its cells can show the definition.
@@ -1050,7 +1050,7 @@ public class GameCamera : MonoBehaviour
         else
         {
             // Words not in the dictionary are tracked, shaken out and still cost the row.
-            PluginScript.Instance.track("MauvaisMot/" + Values.langueSelected + "/" + none);
+            PluginScript.Instance.track("MauvaisMot/" + Values.langueSelected + "/" + typedWord);
             SoundManager.Instance.playSound(SoundType.wordBad);
             index = (nbLines - 1 - lineAct) * wordAct.Length;
             for (int i = 0; i < wordAct.Length; ++i)
@@ -1190,10 +1190,10 @@ public class GameCamera : MonoBehaviour
     /// </summary>
     private void updateBackground()
     {
-        int ttot = 0;
+        int totalFound = 0;
         for (int i = 0; i < nbWordsDiscovered.Length; ++i)
         {
-            ttot += nbWordsDiscovered[i];
+            totalFound += nbWordsDiscovered[i];
         }
     }
 
@@ -1371,8 +1371,7 @@ public class GameCamera : MonoBehaviour
     /// </summary>
     private int getHighlightIndex()
     {
-        int index = (((nbLines - 1) - lineAct) * wordAct.Length) + letterAct;
-        return index;
+        return (((nbLines - 1) - lineAct) * wordAct.Length) + letterAct;
     }
 
     public void replay()
@@ -1404,7 +1403,7 @@ public class GameCamera : MonoBehaviour
         if (lineAct == nbLines - 1 && letterAct > 0 && (onVision == true || blocked == true || shouldBuildWordFromLine == true)) { return; }
         if (Values.nbLettreMagique >= 1 || fromBubble == true)
         {
-            int lblCompare = 0;
+            int revealedIndex = 0;
             bonusUsed++;
             SoundManager.Instance.playSound(SoundType.useBonus);
             if (fromBubble == false)
@@ -1432,7 +1431,7 @@ public class GameCamera : MonoBehaviour
             {
                 if (letterFound[i] == false)
                 {
-                    lblCompare = i;
+                    revealedIndex = i;
                     letterFound[i] = true;
                     KeyboardGrid.GetComponent<ClavierScript>().found(Values.getNakedLetter(wordAct[i].ToString()));
                     int index = (nbLines - 1 - lineAct) * wordAct.Length + i;
@@ -1447,7 +1446,7 @@ public class GameCamera : MonoBehaviour
                     {
                         waitforlettremagiqueclick = false;
                         tutoArrow.gameObject.SetActive(false);
-                        showGoodPrefab(lblCompare);
+                        showGoodPrefab(revealedIndex);
                     }
                     // Only one letter is revealed per use.
                     return;
@@ -1574,15 +1573,15 @@ public class GameCamera : MonoBehaviour
                 int r = rnd.Next(Values.getKeyboard().Length);
                 if (Values.getKeyboard()[r] != "#")
                 {
-                    bool tmp = false;
+                    bool inWord = false;
                     for (int i = 0; i < wordAct.Length; ++i)
                     {
                         if (Values.getNakedLetter(wordAct[i].ToString()) == Values.getKeyboard()[r])
                         {
-                            tmp = true;
+                            inWord = true;
                         }
                     }
-                    if (tmp == false)
+                    if (inWord == false)
                     {
                         if (KeyboardGrid.GetComponent<ClavierScript>().isRemoved(Values.getKeyboard()[r]) == false)
                         {
@@ -1624,9 +1623,9 @@ public class GameCamera : MonoBehaviour
             }
             updateBonusLabel();
             String[] allW = Loader.getNwords(30, Values.DifficultySelected);
-            List<String> goods = new List<String>(); ;
+            List<String> goods = new List<String>();
             int nbGoods = 0;
-            int obj = 0;
+            int wordIndex = 0;
             if (Values.showTutoArcade == true)
             {
                 allW = Values.getVisionTuto();
@@ -1640,16 +1639,16 @@ public class GameCamera : MonoBehaviour
             // one runs out.
             while (nbGoods < 5)
             {
-                if (allW[obj].Length == wordAct.Length && allW[obj][0].Equals(wordAct[0]) == true)
+                if (allW[wordIndex].Length == wordAct.Length && allW[wordIndex][0].Equals(wordAct[0]) == true)
                 {
                     nbGoods++;
-                    goods.Add(allW[obj]);
+                    goods.Add(allW[wordIndex]);
                 }
-                obj++;
-                if (obj >= allW.Length)
+                wordIndex++;
+                if (wordIndex >= allW.Length)
                 {
                     allW = Loader.getNwords(30, Values.DifficultySelected);
-                    obj = 0;
+                    wordIndex = 0;
                 }
             }
             if (Values.showTutoArcade == false)
@@ -1659,20 +1658,20 @@ public class GameCamera : MonoBehaviour
                 // six lines.
                 for (int i = 0; i < 5; ++i)
                 {
-                    String tad = goods[i];
-                    int luk = UnityEngine.Random.Range(i, goods.Count);
-                    goods[i] = goods[luk];
-                    goods[luk] = tad;
+                    String swap = goods[i];
+                    int pick = UnityEngine.Random.Range(i, goods.Count);
+                    goods[i] = goods[pick];
+                    goods[pick] = swap;
                 }
             }
             VisionTemp = NGUITools.AddChild(PanelGame, popupPrefab);
-            String gd = String.Empty;
+            String visionText = String.Empty;
             foreach (String g in goods)
             {
-                gd += g + "\n";
+                visionText += g + "\n";
             }
             tutoArrow.gameObject.SetActive(false);
-            VisionTemp.GetComponent<PopupMessage>().setMessage(gd);
+            VisionTemp.GetComponent<PopupMessage>().setMessage(visionText);
             VisionTemp.GetComponent<PopupMessage>().setTimer(5);
             VisionTemp.GetComponent<PopupMessage>().setVisionSize();
             VisionTemp.GetComponent<PopupMessage>().show();
@@ -1762,7 +1761,7 @@ public class GameCamera : MonoBehaviour
         int nbRemove = 0;
         int tries = 0;
         System.Random rnd = new System.Random();
-        String st = String.Empty;
+        String stolenLetters = String.Empty;
         // tries resets after each successful steal, so the search stops after 30 misses in a row
         // or after 3 letters.
         for (; nbRemove < 3 && tries < 30; tries++)
@@ -1770,7 +1769,7 @@ public class GameCamera : MonoBehaviour
             int r = rnd.Next(Values.getKeyboard().Length);
             if (Values.getKeyboard()[r] != "#" && Values.getKeyboard()[r] != String.Empty && alltyped.Contains(Values.getKeyboard()[r]) == true)
             {
-                st += Values.getKeyboard()[r];
+                stolenLetters += Values.getKeyboard()[r];
                 alltyped = alltyped.Replace(Values.getKeyboard()[r], String.Empty);
                 nbRemove++;
                 tries = 0;
@@ -1783,12 +1782,12 @@ public class GameCamera : MonoBehaviour
                 }
             }
         }
-        for (int i = 0; i < st.Length; ++i)
+        for (int i = 0; i < stolenLetters.Length; ++i)
         {
-            KeyboardGrid.GetComponent<ClavierScript>().backToNormal(st[i].ToString());
+            KeyboardGrid.GetComponent<ClavierScript>().backToNormal(stolenLetters[i].ToString());
             for (int j = 0; j < GameGrid.transform.childCount; ++j)
             {
-                if (Values.getNakedLetter(GameGrid.transform.GetChild(j).GetComponent<KeyScript>().getLetter()) == st[i].ToString())
+                if (Values.getNakedLetter(GameGrid.transform.GetChild(j).GetComponent<KeyScript>().getLetter()) == stolenLetters[i].ToString())
                 {
                     GameGrid.transform.GetChild(j).GetComponent<KeyScript>().setStolen();
                 }
@@ -1959,7 +1958,7 @@ public class GameCamera : MonoBehaviour
         tp.enabled = true;
     }
 
-    private IEnumerator hideBubbleAfterTween()
+    private IEnumerator showBonusButtonsAfterTween()
     {
         yield return new WaitForSeconds(1.5f);
         ShowBonusButtons();
@@ -2119,13 +2118,13 @@ public class GameCamera : MonoBehaviour
         tp2.Reset();
         tp.enabled = true;
         tp2.enabled = true;
-        TweenPosition tour = PanelHud.GetComponent<TweenPosition>();
-        tour.from = PanelHud.transform.localPosition;
-        tour.to = new Vector3(PanelHud.transform.localPosition.x, 0, PanelHud.transform.localPosition.z);
-        tour.duration = 1f;
-        tour.method = UITweener.Method.EaseIn;
-        tour.Reset();
-        tour.enabled = true;
+        TweenPosition tpHud = PanelHud.GetComponent<TweenPosition>();
+        tpHud.from = PanelHud.transform.localPosition;
+        tpHud.to = new Vector3(PanelHud.transform.localPosition.x, 0, PanelHud.transform.localPosition.z);
+        tpHud.duration = 1f;
+        tpHud.method = UITweener.Method.EaseIn;
+        tpHud.Reset();
+        tpHud.enabled = true;
         TweenAlpha to = backgroundPapyrus.GetComponent<TweenAlpha>();
         to.from = 0;
         to.to = 1;
@@ -2436,22 +2435,22 @@ public class GameCamera : MonoBehaviour
             {
                 if (allw[i][0].ToString().Equals(wordAct[0].ToString()))
                 {
-                    int nbg = 0;
+                    int nbGoodLetters = 0;
                     for (int j = 0; j < allw[i].Length; ++j)
                     {
                         // Repeated letters count each time. Example: "ANNEE" against a word
                         // containing N scores 2 for the two N.
                         if (wordAct.Contains(allw[i][j].ToString()))
                         {
-                            nbg++;
+                            nbGoodLetters++;
                         }
                     }
-                    if (nbg > meilleur)
+                    if (nbGoodLetters > meilleur)
                     {
-                        meilleur = nbg;
+                        meilleur = nbGoodLetters;
                         meilleurS = allw[i];
                     }
-                    if (nbg >= minGoodLetter)
+                    if (nbGoodLetters >= minGoodLetter)
                     {
                         break;
                     }
@@ -2485,8 +2484,7 @@ public class GameCamera : MonoBehaviour
     public void hideGamePanel()
     {
         ontransition = true;
-        TweenPosition tp = headerArcade.GetComponent<TweenPosition>();
-        tp = PanelHud.GetComponent<TweenPosition>();
+        TweenPosition tp = PanelHud.GetComponent<TweenPosition>();
         tp.from = PanelHud.transform.localPosition;
         tp.to = new Vector3(PanelHud.transform.localPosition.x, 100, PanelHud.transform.localPosition.z);
         tp.duration = 0.5f;
@@ -2615,8 +2613,7 @@ public class GameCamera : MonoBehaviour
             PanelGame.transform.localPosition = new Vector3(PanelGame.transform.localPosition.x - 3000, PanelGame.transform.localPosition.y, PanelGame.transform.localPosition.z);
         }
         PanelPause.SetActiveRecursively(false);
-        TweenPosition tp = headerArcade.GetComponent<TweenPosition>();
-        tp = PanelHud.GetComponent<TweenPosition>();
+        TweenPosition tp = PanelHud.GetComponent<TweenPosition>();
         tp.from = PanelHud.transform.localPosition;
         tp.to = new Vector3(0, 0, 0);
         tp.duration = 0.5f;
