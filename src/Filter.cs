@@ -1,4 +1,4 @@
-// The project's Bloom filter, written for Loader (the dictionary check of a typed row).
+// Bloom filter that Loader checks a typed row against, to tell a dictionary word.
 using System;
 using System.Collections;
 using System.Text;

@@ -106,17 +106,17 @@ public static class Values
 
     //end Tutoriel words
 
-    public static string[] visionTutofr = { "VISEUR", "VISUEL", "VISIEZ", "VITRES", "VISION" }; //frenchre
-    public static string[] visionTutoen = { "VIABLE", "VISAGE", "VIEWED", "VISUAL", "VISION" }; //enrench
-    public static string[] visionTutode = { "VIELEN", "VIERTE", "VILLEN", "VORLAG", "VISION" }; //dererman
-    public static string[] visionTutoit = { "VISCIDA", "VISSUTA", "VIBRERA", "VITTIMA", "VISIONE" }; //itatalian
-    public static string[] visionTutoes = { "VIBRAR", "VIVIDO", "VISAJE", "VACADA", "VISION" }; //eserspanish
-    public static string[] visionTutofi = { "VISKAA", "VISKOO", "VITSIA", "VIUHKA", "VISION" }; //fiifinish
-    public static string[] visionTutoda = { "VISIRS", "VISHED", "VISKER", "VITSEN", "VISION" }; //dadanish
-    public static string[] visionTutonl = { "VISCH", "VIEZE", "VIOOL", "VINDT", "VISIE" }; //nldutch
-    public static string[] visionTutopt = { "VISOU", "VISTO", "VISGO", "VIGAS", "VISAO" }; //ptbrpotoguais
-    public static string[] visionTutoel = { "ΡΟΠΈς", "ΡΟΎΠΙ", "ΡΟΎΣΕ", "ΡΟΎΧΟ", "ΡΟΛΌΙ" }; //elgreec
-    public static string[] visionTutoru = { "ЗРЕЕТЕ", "ЗРЕЛЫЙ", "ЗРЯЧИЙ", "ЗРАЧКИ", "ЗРЕНИЕ" }; //ruussian
+    public static string[] visionTutofr = { "VISEUR", "VISUEL", "VISIEZ", "VITRES", "VISION" }; //french
+    public static string[] visionTutoen = { "VIABLE", "VISAGE", "VIEWED", "VISUAL", "VISION" }; //english
+    public static string[] visionTutode = { "VIELEN", "VIERTE", "VILLEN", "VORLAG", "VISION" }; //german
+    public static string[] visionTutoit = { "VISCIDA", "VISSUTA", "VIBRERA", "VITTIMA", "VISIONE" }; //italian
+    public static string[] visionTutoes = { "VIBRAR", "VIVIDO", "VISAJE", "VACADA", "VISION" }; //spanish
+    public static string[] visionTutofi = { "VISKAA", "VISKOO", "VITSIA", "VIUHKA", "VISION" }; //finnish
+    public static string[] visionTutoda = { "VISIRS", "VISHED", "VISKER", "VITSEN", "VISION" }; //danish
+    public static string[] visionTutonl = { "VISCH", "VIEZE", "VIOOL", "VINDT", "VISIE" }; //dutch
+    public static string[] visionTutopt = { "VISOU", "VISTO", "VISGO", "VIGAS", "VISAO" }; //portuguese
+    public static string[] visionTutoel = { "ΡΟΠΈς", "ΡΟΎΠΙ", "ΡΟΎΣΕ", "ΡΟΎΧΟ", "ΡΟΛΌΙ" }; //greek
+    public static string[] visionTutoru = { "ЗРЕЕТЕ", "ЗРЕЛЫЙ", "ЗРЯЧИЙ", "ЗРАЧКИ", "ЗРЕНИЕ" }; //russian
 
 
     //End Game var
